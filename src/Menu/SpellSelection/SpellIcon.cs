@@ -2,7 +2,6 @@ namespace Menu.SpellSelection
 {
     using System;
     using Gameplay.Skills;
-    using UI;
     using UnityEngine;
 
     public class SpellIcon : SkillHUD

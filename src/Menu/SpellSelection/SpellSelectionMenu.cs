@@ -2,9 +2,7 @@ namespace Menu.SpellSelection
 {
     using System.Collections.Generic;
     using BRIREVAN.Events;
-    using Events;
     using Gameplay.Skills;
-    using UI;
     using UnityEngine;
 
     public class SpellSelectionMenu : MonoBehaviour
