@@ -32,6 +32,7 @@ namespace Gameplay.Skills
                 var bomb = Instantiate(bombObject);
                 // The bomb calls OnBombExplode after timer seconds.
                 bomb.Init(point, OnBombExplode, timer);
+                return true;
             }
 
             return false;

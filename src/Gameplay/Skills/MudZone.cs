@@ -27,6 +27,7 @@ namespace Gameplay.Skills
                     return false;
                 }
                 Instantiate(mudZonePrefab).Init(source, position, duration, slowValue);
+                return true;
                 
             }
             return false;

@@ -27,6 +27,7 @@ namespace Gameplay.Skills
                 // ball spawns from the current aim height as the caster moves.
                 Vector3 sourceToAim = source.aim.position - sourcePos;
                 StartCoroutine(FireBalls(direction, sourceToAim));
+                return true;
             }
 
             return false;

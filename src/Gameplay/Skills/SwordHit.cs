@@ -32,6 +32,7 @@ namespace Gameplay.Skills
                 // The caster's position at cast time is used, so moving during the delay does not
                 // move the hit box.
                 StartCoroutine(ApplyDamages(sourcePos, direction));
+                return true;
             }
 
             return false;
