@@ -26,16 +26,16 @@ public class Abri : Gameplay.Skills.Skill
         {
             // The offset on each axis is 5 to 14 units with a random sign, so the cell straight
             // around the dragon is never chosen.
-            float destx = transform.position.x + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
-            float destz = transform.position.z + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
+            float destx = dragonPos.x + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
+            float destz = dragonPos.z + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
         
             Coord newPosition = LevelManager.Instance.mapGenerator.Map.TransformPosition(new Vector3(destx, 1,destz));
             // A new position is rolled until the map cell is false, taken here as free; a fully
             // blocked area would loop forever.
             while (LevelManager.Instance.mapGenerator.Map[newPosition]) // calcul de la position en randomisant les coords
             {
-                destx = transform.position.x + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
-                destz = transform.position.z + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
+                destx = dragonPos.x + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
+                destz = dragonPos.z + Random.Range(5, 15) * (Random.value > 0.5 ? 1 : -1);
                 newPosition = LevelManager.Instance.mapGenerator.Map.TransformPosition(new Vector3(destx, 1,destz));
             }
             GameObject newInstance;
