@@ -33,9 +33,7 @@ public class LaseratorTree : MonoBehaviour
                 Debug.Log("[ * ] I Shoot the Player");
                 hitPlayerFromDistance();
                 Debug.Log("[ * ] Player shoted");
-                // Continue keeps this task running, so the sequence resumes at it on the next tick
-                // rather than moving on.
-                return TaskStatus.Continue;
+                return TaskStatus.Success;
             })
             
             .Do("Flee From Player", () => {
@@ -46,7 +44,7 @@ public class LaseratorTree : MonoBehaviour
 
                     // on fui
                     Vector3 dif = transform.position - playerInstance.getPosition();
-                    transform.Translate( (- dif.normalized) * (float) IA.getFleeSpeed() * Time.deltaTime );
+                    transform.Translate( dif.normalized * (float) IA.getFleeSpeed() * Time.deltaTime );
 
                     return TaskStatus.Continue;
                 }
