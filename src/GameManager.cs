@@ -187,7 +187,7 @@ public class GameManager : Singleton<GameManager>, IGameManagerMessageTarget
             if (index == 14)
             {
                 SetState(GameState.gameMenu);
-                HideUI();
+                ShowUI();
 
                 //nextpage main menu
                 SwitchToMenuCamera(0);
