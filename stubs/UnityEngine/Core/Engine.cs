@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
-        public static float unscaledTime { get { return (float)s_unscaledTime; } }
         public static float deltaTime { get { return s_deltaTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value; } }
@@ -58,11 +57,8 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Host.MousePosition; } }
         public static bool GetButton(string name) { return s_held.Contains("button:" + name); }
         public static bool GetButtonDown(string name) { return s_down.Contains("button:" + name); }
-        public static bool GetButtonUp(string name) { return s_up.Contains("button:" + name); }
         public static bool GetKey(KeyCode key) { return s_held.Contains("key:" + key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains("key:" + key); }
-        public static bool GetKeyUp(KeyCode key) { return s_up.Contains("key:" + key); }
-        public static bool GetMouseButton(int button) { return s_held.Contains("mouse:" + button); }
         public static bool GetMouseButtonDown(int button) { return s_down.Contains("mouse:" + button); }
         public static bool GetMouseButtonUp(int button) { return s_up.Contains("mouse:" + button); }
         public static float GetAxis(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }

@@ -145,17 +145,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.TrimStart('/').Split('/', 2);
-                foreach (GameObject go in Host.LiveObjects())
-                    if (go.m_transform.m_parent == null && go.name == parts[0])
-                    {
-                        Transform t = go.m_transform.Find(parts[1]);
-                        if (t != null && t.m_gameObject.activeInHierarchy) return t.m_gameObject;
-                    }
-                return null;
-            }
             foreach (GameObject go in Host.LiveObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;

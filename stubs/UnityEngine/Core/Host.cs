@@ -181,11 +181,14 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.m_destroyed && mb.m_awoken) Send(mb, name, argType, arg);
         }
 
+        // Scripts enabled during the phase wait for the next frame, so one key press is not seen twice.
         static void SendAll(string name)
         {
-            foreach (MonoBehaviour mb in s_behaviours.ToArray())
-                if (mb.m_started && mb.m_onEnabled && !mb.m_destroyed && mb.m_gameObject.IsLive) Send(mb, name);
+            foreach (MonoBehaviour mb in s_behaviours.FindAll(Running))
+                if (Running(mb)) Send(mb, name);
         }
+
+        static bool Running(MonoBehaviour mb) { return mb.m_started && mb.m_onEnabled && !mb.m_destroyed && mb.m_gameObject.IsLive; }
 
         // Brings a script's Awake/OnEnable/OnDisable state in line with its object and its enabled flag.
         internal static void Refresh(MonoBehaviour mb)
@@ -338,11 +341,11 @@ namespace UnityEngine
                     return true;
                 });
                 if (due.Count == 0) return;
-                foreach (Object o in due) DestroyNow(o, false);
+                foreach (Object o in due) DestroyNow(o);
             }
         }
 
-        internal static void DestroyNow(Object obj, bool immediate)
+        internal static void DestroyNow(Object obj)
         {
             if (obj.m_destroyed) return;
             if (obj is Transform)
@@ -377,13 +380,13 @@ namespace UnityEngine
                 if (c.m_destroyed) continue;
                 c.m_destroyed = true;
                 if (c is MonoBehaviour mb) StopCoroutines(mb, null);
-                if (!(obj is GameObject)) c.m_gameObject.m_components.Remove(c);
+                if (!(obj is GameObject)) c.m_gameObject.m_components.RemoveAll(x => ReferenceEquals(x, c));
                 c.CallDestroyedByHost();
             }
             foreach (GameObject g in objects) g.m_destroyed = true;
             if (obj is GameObject root && root.m_transform.m_parent != null)
             {
-                root.m_transform.m_parent.m_children.Remove(root.m_transform);
+                root.m_transform.m_parent.m_children.RemoveAll(x => ReferenceEquals(x, root.m_transform));
                 root.m_transform.m_parent = null;
             }
             s_objects.RemoveAll(g => g.m_destroyed);

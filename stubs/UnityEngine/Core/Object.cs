@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj, true); }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
@@ -60,6 +60,5 @@ namespace UnityEngine
         {
             return (T)Cloner.Clone(original, parent, true, position, rotation);
         }
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
     }
 }

@@ -56,14 +56,6 @@ namespace UnityEngine
         internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
         internal virtual void Segment(out Vector3 a, out Vector3 b, out float r) { a = b = transform.position; r = 0f; }
         internal bool Active { get { return m_enabled && !m_destroyed && m_gameObject.IsLive; } }
-
-        public Vector3 ClosestPoint(Vector3 p)
-        {
-            if (IsBox) return WorldBounds().ClosestPoint(p);
-            Segment(out Vector3 a, out Vector3 b, out float r);
-            Vector3 c = Geometry.OnSegment(a, b, p), d = p - c;
-            return d.magnitude <= r ? p : c + d.normalized * r;
-        }
     }
 
     public class SphereCollider : Collider
@@ -147,7 +139,7 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1;
-        internal static readonly HashSet<(Collider, Collider)> s_pairs = new HashSet<(Collider, Collider)>();
+        internal static readonly Dictionary<(int, int), (Collider, Collider)> s_pairs = new Dictionary<(int, int), (Collider, Collider)>();
 
         static bool InMask(Collider c, int mask) { return c.Active && (mask & (1 << c.gameObject.layer)) != 0; }
 
@@ -185,8 +177,6 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents) { return OverlapBox(center, halfExtents, Quaternion.identity); }
-
         // The box is taken axis-aligned around its rotated corners.
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
         {
@@ -202,32 +192,34 @@ namespace UnityEngine
         // Enter/exit messages for every trigger that starts or stops touching another collider.
         internal static void UpdateTriggers()
         {
-            var now = new HashSet<(Collider, Collider)>();
-            Collider[] all = Host.s_colliders.ToArray();
-            for (int i = 0; i < all.Length; i++)
+            var now = new Dictionary<(int, int), (Collider, Collider)>();
+            var active = Host.s_colliders.FindAll(c => c.Active);
+            for (int i = 0; i < active.Count; i++)
             {
-                Collider a = all[i];
-                if (!a.Active) continue;
-                for (int j = i + 1; j < all.Length; j++)
+                Collider a = active[i];
+                if (!a.isTrigger) continue;
+                for (int j = 0; j < active.Count; j++)
                 {
-                    Collider b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && b.Active && a.gameObject != b.gameObject && Geometry.Overlap(a, b)) now.Add((a, b));
+                    Collider b = active[j];
+                    if (b.isTrigger && j <= i || a.gameObject == b.gameObject || !Geometry.Overlap(a, b)) continue;
+                    if (i < j) now[(a.GetInstanceID(), b.GetInstanceID())] = (a, b);
+                    else now[(b.GetInstanceID(), a.GetInstanceID())] = (b, a);
                 }
             }
-            foreach (var p in s_pairs)
-                if (!now.Contains(p))
+            foreach (var (key, p) in s_pairs)
+                if (!now.ContainsKey(key))
                 {
                     Host.SendToScripts(p.Item1.gameObject, "OnTriggerExit", p.Item2);
                     Host.SendToScripts(p.Item2.gameObject, "OnTriggerExit", p.Item1);
                 }
-            foreach (var p in now)
-                if (!s_pairs.Contains(p))
+            foreach (var (key, p) in now)
+                if (!s_pairs.ContainsKey(key))
                 {
                     Host.SendToScripts(p.Item1.gameObject, "OnTriggerEnter", p.Item2);
                     Host.SendToScripts(p.Item2.gameObject, "OnTriggerEnter", p.Item1);
                 }
             s_pairs.Clear();
-            s_pairs.UnionWith(now);
+            foreach (var kv in now) s_pairs.Add(kv.Key, kv.Value);
         }
     }
 

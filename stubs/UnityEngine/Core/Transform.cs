@@ -57,22 +57,11 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public Transform parent
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_parent != null) t = t.m_parent;
-                return t;
-            }
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -84,7 +73,7 @@ namespace UnityEngine
                 if (t == this) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            if (m_parent != null) m_parent.m_children.Remove(this);
+            if (m_parent != null) m_parent.m_children.RemoveAll(x => ReferenceEquals(x, this));
             m_parent = p;
             if (p != null) p.m_children.Add(this);
             if (worldPositionStays)
@@ -100,13 +89,6 @@ namespace UnityEngine
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
         public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent == null) return;
-            m_parent.m_children.Remove(this);
-            m_parent.m_children.Insert(System.Math.Clamp(index, 0, m_parent.m_children.Count), this);
-        }
 
         // Direct children by name, or a "a/b" path.
         public Transform Find(string n)
@@ -175,7 +157,6 @@ namespace UnityEngine
         internal RectTransform() { }
 
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
-        public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
         public Rect rect { get { return new Rect(-m_pivot.x * m_sizeDelta.x, -m_pivot.y * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y); } }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
