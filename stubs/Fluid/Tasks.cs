@@ -13,8 +13,6 @@ namespace CleverCrow.Fluid.BTs.Tasks
 
     public abstract class TaskBase
     {
-        public string Name;
-
         public abstract TaskStatus Update();
         public virtual void Reset() { }
     }
@@ -30,9 +28,8 @@ namespace CleverCrow.Fluid.BTs.Tasks
         private int index;
         private bool started;
 
-        public TaskComposite(string name, TaskStatus advanceOn, bool shuffle = false)
+        public TaskComposite(TaskStatus advanceOn, bool shuffle = false)
         {
-            Name = name;
             this.advanceOn = advanceOn;
             this.shuffle = shuffle;
         }
@@ -77,26 +74,12 @@ namespace CleverCrow.Fluid.BTs.Tasks
         }
     }
 
-    public class ConditionGeneric : TaskBase
-    {
-        private readonly Func<bool> check;
-
-        public ConditionGeneric(string name, Func<bool> check)
-        {
-            Name = name;
-            this.check = check;
-        }
-
-        public override TaskStatus Update() => check() ? TaskStatus.Success : TaskStatus.Failure;
-    }
-
     public class ActionGeneric : TaskBase
     {
         private readonly Func<TaskStatus> action;
 
-        public ActionGeneric(string name, Func<TaskStatus> action)
+        public ActionGeneric(Func<TaskStatus> action)
         {
-            Name = name;
             this.action = action;
         }
 
@@ -110,9 +93,8 @@ namespace CleverCrow.Fluid.BTs.Tasks
         private readonly int outOf;
         private readonly System.Random random;
 
-        public RandomChance(string name, int chance, int outOf, int seed)
+        public RandomChance(int chance, int outOf, int seed)
         {
-            Name = name;
             this.chance = chance;
             this.outOf = outOf;
             if (seed != 0) random = new System.Random(seed);

@@ -40,16 +40,11 @@ namespace UnityEngine.EventSystems
                 {
                     if (!g.isActiveAndEnabled || !g.raycastTarget || !g.Raycast(eventData.position, null)) continue;
                     Canvas canvas = g.canvas;
-                    hits.Add(new RaycastResult { gameObject = go, depth = depth, sortingOrder = canvas != null ? canvas.sortingOrder : 0, screenPosition = eventData.position });
+                    hits.Add(new RaycastResult { gameObject = go, depth = depth, sortingOrder = canvas != null ? canvas.sortingOrder : 0 });
                 }
             }
             hits.Sort((a, b) => a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : b.depth.CompareTo(a.depth));
-            for (int i = 0; i < hits.Count; i++)
-            {
-                RaycastResult r = hits[i];
-                r.index = i;
-                raycastResults.Add(r);
-            }
+            raycastResults.AddRange(hits);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Serialization.FormerlySerializedAsAttribute (a marker).
+// Stand-in for Unity's UnityEngine.Serialization: src imports the namespace but uses nothing in it (the attribute is a bare marker).
 using System;
 
 namespace UnityEngine.Serialization
@@ -6,7 +6,5 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; }
     }
 }

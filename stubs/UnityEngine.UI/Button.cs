@@ -1,7 +1,6 @@
-// Stand-in for Unity's UnityEngine.UI.Selectable and Button: interactable, onClick invoked by a pointer click.
+// Stand-in for Unity's UnityEngine.UI.Selectable and Button: interactable and onClick (the host invokes its listeners).
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -10,33 +9,15 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        // Off when switched off here or by a CanvasGroup above.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
-                    if (g.enabled && !g.interactable) return false;
-                    if (g.enabled && g.ignoreParentGroups) return true;
-                }
-            return true;
-        }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
-        }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
     }
 }

@@ -53,7 +53,6 @@ namespace UnityEngine.UI
         [SerializeField] int m_FontSize = 14;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
 
         // Lines (split on '\n', words wrapped at about rect width / (fontSize / 2) characters) times a line height of 1.15 fontSize.
         public virtual float preferredHeight

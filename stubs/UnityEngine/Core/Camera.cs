@@ -9,7 +9,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 

@@ -13,7 +13,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, List<(FieldInfo field, bool standIn)>> s_fields = new Dictionary<Type, List<(FieldInfo, bool)>>();
         const int MaxDepth = 10;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        // With a parent and no position the clone keeps its local place under the parent (worldPositionStays false).
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -43,12 +44,11 @@ namespace UnityEngine
                     t.position = position.Value;
                     t.rotation = rotation.Value;
                 }
-                else if (parent != null && !worldStays) t.SetParent(parent, false);
+                else if (parent != null) t.SetParent(parent, false);
                 else
                 {
                     t.localPosition = st.position;
                     t.localRotation = st.rotation;
-                    if (parent != null) t.SetParent(parent, true);
                 }
             }
             finally { Host.s_holding = held; }
@@ -158,13 +158,6 @@ namespace UnityEngine
                 foreach (object e in (IList)v) nl.Add(CopyValue(e, standIn, map, depth + 1));
                 return nl;
             }
-            if (standIn && v is IDictionary d)
-            {
-                var nd = (IDictionary)Activator.CreateInstance(t);
-                foreach (DictionaryEntry e in d) nd[CopyValue(e.Key, true, map, depth + 1)] = CopyValue(e.Value, true, map, depth + 1);
-                return nd;
-            }
-            if (standIn && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(HashSet<>)) return Activator.CreateInstance(t, v);
             if (t.Assembly == s_stubs && t.IsValueType) return v;
             if (IsSerializableType(t, false))
             {

@@ -12,11 +12,9 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.m_transform; } }
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -73,7 +71,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, routine); }
-        public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
     }
 
     public class YieldInstruction { }

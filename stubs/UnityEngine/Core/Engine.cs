@@ -8,21 +8,20 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_time, s_unscaledTime;
-        internal static float s_deltaTime, s_unscaledDeltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
+        internal static double s_time;
+        internal static float s_deltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
         internal static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-        public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value; } }
+        public static float fixedDeltaTime { get { return s_fixedDeltaTime; } }
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0f, value); } }
         public static int frameCount { get { return s_frameCount; } }
 
         internal static void Reset()
         {
-            s_time = s_unscaledTime = 0;
-            s_deltaTime = s_unscaledDeltaTime = 0f;
+            s_time = 0;
+            s_deltaTime = 0f;
             s_timeScale = 1f;
             s_fixedDeltaTime = 0.02f;
             s_frameCount = 0;
@@ -31,11 +30,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        None = 0, Return = 13, Escape = 27, Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
         Mouse0 = 323, Mouse1, Mouse2
     }
 
@@ -62,7 +60,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return s_down.Contains("mouse:" + button); }
         public static bool GetMouseButtonUp(int button) { return s_up.Contains("mouse:" + button); }
         public static float GetAxis(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
     }
 
     public static class Screen
@@ -119,12 +116,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             var lines = new List<string>();
@@ -136,10 +127,9 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) { return Host.s_resources.TryGetValue(path, out Object o) && o ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
-    public static partial class Debug
+    public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
         public static void Log(object message, Object context) { Log(message); }

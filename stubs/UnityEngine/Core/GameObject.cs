@@ -13,7 +13,6 @@ namespace UnityEngine
         string m_tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
         public GameObject(string name, params Type[] components) : this(name, false, false)
         {
@@ -31,7 +30,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy
         {
@@ -71,7 +69,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return m_transform;
             if (type == typeof(RectTransform))
             {
                 if (!(m_transform is RectTransform)) m_transform.ReplaceWith(new RectTransform());
@@ -147,14 +144,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in Host.LiveObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Host.LiveObjects())
-                if (go.m_tag == tag && go.activeInHierarchy) return go;
             return null;
         }
     }

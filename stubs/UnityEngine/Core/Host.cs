@@ -46,11 +46,7 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             s_resources.Clear();
             s_layers.Clear();
-            s_layers[0] = "Default";
-            s_layers[1] = "TransparentFX";
-            s_layers[2] = "Ignore Raycast";
-            s_layers[4] = "Water";
-            s_layers[5] = "UI";
+            s_layers[5] = "UI";   // the built-in layer the scripts look up by name
             Physics.s_pairs.Clear();
             s_holding = false;
             s_fixedAccumulator = 0;
@@ -88,15 +84,7 @@ namespace UnityEngine
 
         public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
 
-        public static IEnumerable<GameObject> SceneObjects
-        {
-            get
-            {
-                var r = new List<GameObject>();
-                foreach (GameObject go in LiveObjects()) r.Add(go);
-                return r;
-            }
-        }
+        public static IEnumerable<GameObject> SceneObjects { get { return new List<GameObject>(LiveObjects()); } }
 
         internal static IEnumerable<GameObject> LiveObjects()
         {
@@ -118,8 +106,6 @@ namespace UnityEngine
         public static void Step(float seconds = 0.02f)
         {
             Time.s_frameCount++;
-            Time.s_unscaledDeltaTime = seconds;
-            Time.s_unscaledTime += seconds;
             float dt = seconds * Time.s_timeScale;
             Time.s_deltaTime = dt;
             Time.s_time += dt;
@@ -364,7 +350,6 @@ namespace UnityEngine
             else
             {
                 obj.m_destroyed = true;
-                obj.CallDestroyedByHost();
                 return;
             }
             foreach (Component c in comps)
@@ -381,7 +366,6 @@ namespace UnityEngine
                 c.m_destroyed = true;
                 if (c is MonoBehaviour mb) StopCoroutines(mb, null);
                 if (!(obj is GameObject)) c.m_gameObject.m_components.RemoveAll(x => ReferenceEquals(x, c));
-                c.CallDestroyedByHost();
             }
             foreach (GameObject g in objects) g.m_destroyed = true;
             if (obj is GameObject root && root.m_transform.m_parent != null)

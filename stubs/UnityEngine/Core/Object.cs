@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object: the null rule, Destroy, Instantiate, DontDestroyOnLoad.
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -37,28 +35,19 @@ namespace UnityEngine
         public override int GetHashCode() { return m_id; }
         public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
 
-        // Hook for stand-in components that must release something when destroyed.
-        protected virtual void OnDestroyedByHost() { }
-        internal void CallDestroyedByHost() { OnDestroyedByHost(); }
-
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Clone(original, null, true, position, rotation);
+            return (T)Cloner.Clone(original, null, position, rotation);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
+            return (T)Cloner.Clone(original, parent, position, rotation);
         }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         int m_Mask;
 
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int value) { return new LayerMask { m_Mask = value }; }
 
@@ -18,28 +17,13 @@ namespace UnityEngine
                 if (kv.Value == name) return kv.Key;
             return -1;
         }
-
-        public static string LayerToName(int layer) { return Host.s_layers.TryGetValue(layer, out string n) ? n : ""; }
-
-        public static int GetMask(params string[] names)
-        {
-            int mask = 0;
-            foreach (string n in names)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0) mask |= 1 << l;
-            }
-            return mask;
-        }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     // World shapes: a vertical segment with a radius (sphere, capsule) or an axis-aligned box.
@@ -49,8 +33,6 @@ namespace UnityEngine
         public bool isTrigger;
 
         public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-        public Bounds bounds { get { return WorldBounds(); } }
 
         internal virtual bool IsBox { get { return false; } }
         internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
@@ -86,9 +68,7 @@ namespace UnityEngine
         internal override Bounds WorldBounds()
         {
             Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-            Quaternion q = transform.rotation;
-            Vector3 ex = Geometry.Abs(q * new Vector3(s.x, 0f, 0f)) + Geometry.Abs(q * new Vector3(0f, s.y, 0f)) + Geometry.Abs(q * new Vector3(0f, 0f, s.z));
-            return new Bounds(transform.TransformPoint(center), ex * 2f);
+            return new Bounds(transform.TransformPoint(center), Geometry.Extents(transform.rotation, s) * 2f);
         }
     }
 
@@ -128,27 +108,21 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
-
-        public void AddForce(Vector3 force) { velocity += force * (Time.fixedDeltaTime / mass); }
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1;
+        public const int DefaultRaycastLayers = ~(1 << 2);
         internal static readonly Dictionary<(int, int), (Collider, Collider)> s_pairs = new Dictionary<(int, int), (Collider, Collider)>();
-
-        static bool InMask(Collider c, int mask) { return c.Active && (mask & (1 << c.gameObject.layer)) != 0; }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers)
         {
             hitInfo = default;
             Vector3 d = direction.normalized;
@@ -156,36 +130,35 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Host.s_colliders)
             {
-                if (!InMask(c, layerMask) || !Geometry.Ray(c, origin, d, out float t, out Vector3 n) || t > maxDistance) continue;
+                if (!c.Active || (layerMask & (1 << c.gameObject.layer)) == 0 || !Geometry.Ray(c, origin, d, out float t) || t > maxDistance) continue;
                 if (found && t >= hitInfo.distance) continue;
                 found = true;
-                hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = c };
             }
             return found;
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
         {
             return Raycast(start, end - start, out _, (end - start).magnitude, layerMask);
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
+        // The overlap queries take every layer (Unity's default mask).
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             var r = new List<Collider>();
             foreach (Collider c in Host.s_colliders)
-                if (InMask(c, layerMask) && Geometry.Overlap(c, position, position, radius)) r.Add(c);
+                if (c.Active && Geometry.Overlap(c, position, position, radius)) r.Add(c);
             return r.ToArray();
         }
 
         // The box is taken axis-aligned around its rotated corners.
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation)
         {
-            Vector3 ex = Geometry.Abs(orientation * new Vector3(halfExtents.x, 0f, 0f)) + Geometry.Abs(orientation * new Vector3(0f, halfExtents.y, 0f))
-                + Geometry.Abs(orientation * new Vector3(0f, 0f, halfExtents.z));
-            var box = new Bounds(center, ex * 2f);
+            var box = new Bounds(center, Geometry.Extents(orientation, halfExtents) * 2f);
             var r = new List<Collider>();
             foreach (Collider c in Host.s_colliders)
-                if (InMask(c, layerMask) && Geometry.Overlap(c, box)) r.Add(c);
+                if (c.Active && Geometry.Overlap(c, box)) r.Add(c);
             return r.ToArray();
         }
 
@@ -227,6 +200,12 @@ namespace UnityEngine
     {
         internal static float MaxAbs(Vector3 v) { return Math.Max(Math.Abs(v.x), Math.Max(Math.Abs(v.y), Math.Abs(v.z))); }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
+
+        // Half extents of the axis-aligned box around a rotated box.
+        internal static Vector3 Extents(Quaternion q, Vector3 half)
+        {
+            return Abs(q * new Vector3(half.x, 0f, 0f)) + Abs(q * new Vector3(0f, half.y, 0f)) + Abs(q * new Vector3(0f, 0f, half.z));
+        }
 
         internal static Vector3 OnSegment(Vector3 a, Vector3 b, Vector3 p)
         {
@@ -279,15 +258,14 @@ namespace UnityEngine
         }
 
         // Nearest entry of a ray (unit direction) into a collider; a ray starting inside hits nothing.
-        internal static bool Ray(Collider c, Vector3 o, Vector3 d, out float t, out Vector3 n)
+        internal static bool Ray(Collider c, Vector3 o, Vector3 d, out float t)
         {
             t = float.PositiveInfinity;
-            n = Vector3.zero;
-            if (c.IsBox) return RayBox(c.WorldBounds(), o, d, out t, out n);
+            if (c.IsBox) return RayBox(c.WorldBounds(), o, d, out t);
             c.Segment(out Vector3 a, out Vector3 b, out float r);
             if ((OnSegment(a, b, o) - o).magnitude < r) return false;
-            if (RaySphere(a, r, o, d, out float t1)) { t = t1; n = (o + d * t1 - a).normalized; }
-            if (RaySphere(b, r, o, d, out float t2) && t2 < t) { t = t2; n = (o + d * t2 - b).normalized; }
+            if (RaySphere(a, r, o, d, out float t1)) t = t1;
+            if (RaySphere(b, r, o, d, out float t2) && t2 < t) t = t2;
             // the cylinder between the two sphere centres (vertical)
             float lo = Math.Min(a.y, b.y), hi = Math.Max(a.y, b.y);
             if (hi > lo)
@@ -298,11 +276,7 @@ namespace UnityEngine
                 {
                     float tc = (-qb - (float)Math.Sqrt(disc)) / (2f * qa);
                     float y = o.y + d.y * tc;
-                    if (tc >= 0f && tc < t && y >= lo && y <= hi)
-                    {
-                        t = tc;
-                        n = new Vector3(ox + d.x * tc, 0f, oz + d.z * tc).normalized;
-                    }
+                    if (tc >= 0f && tc < t && y >= lo && y <= hi) t = tc;
                 }
             }
             return !float.IsPositiveInfinity(t);
@@ -316,10 +290,9 @@ namespace UnityEngine
             return disc >= 0f && t >= 0f;
         }
 
-        static bool RayBox(Bounds box, Vector3 o, Vector3 d, out float t, out Vector3 n)
+        static bool RayBox(Bounds box, Vector3 o, Vector3 d, out float t)
         {
             t = 0f;
-            n = Vector3.zero;
             if (box.Contains(o)) return false;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             Vector3 min = box.min, max = box.max;
@@ -332,12 +305,7 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 float near = Math.Min(t1, t2);
-                if (near > tmin)
-                {
-                    tmin = near;
-                    n = Vector3.zero;
-                    n[i] = d[i] > 0f ? -1f : 1f;
-                }
+                if (near > tmin) tmin = near;
                 tmax = Math.Min(tmax, Math.Max(t1, t2));
             }
             if (tmin > tmax || tmin < 0f) return false;
@@ -360,7 +328,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
     }
 
     // There are no 2D colliders in the stand-in, so 2D rays hit nothing.

@@ -12,18 +12,6 @@ namespace UnityEngine
             m_Distance = d;
         }
 
-        public Plane(Vector3 inNormal, Vector3 inPoint)
-        {
-            m_Normal = inNormal.normalized;
-            m_Distance = -Vector3.Dot(m_Normal, inPoint);
-        }
-
-        public Vector3 normal { get => m_Normal; set => m_Normal = value; }
-        public float distance { get => m_Distance; set => m_Distance = value; }
-
-        public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_Normal, point) + m_Distance;
-        public bool GetSide(Vector3 point) => GetDistanceToPoint(point) > 0f;
-
         // False for a ray parallel to the plane (enter 0) and for a hit behind the origin (enter negative).
         public bool Raycast(Ray ray, out float enter)
         {

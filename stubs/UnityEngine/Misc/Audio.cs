@@ -5,17 +5,10 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        int m_Samples, m_Channels, m_Frequency;
-
-        public int samples { get { return m_Samples; } }
-        public int channels { get { return m_Channels; } }
-        public int frequency { get { return m_Frequency; } }
-        public float length { get { return m_Frequency > 0 ? (float)m_Samples / m_Frequency : 0f; } }
-
-        // Also the way to make a placeholder clip: AudioClip.Create("intro", 44100, 1, 44100, false) lasts one second.
+        // Also the way to make a placeholder clip: AudioClip.Create("intro", 44100, 1, 44100, false); only the name is kept.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
+            return new AudioClip { name = name };
         }
     }
 
@@ -28,24 +21,17 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool playOnAwake = true;
-        [EngineLink] bool m_Playing, m_Paused;
+        [EngineLink] bool m_Playing;
 
         // True from Play (with a clip) until Stop; clip length is not simulated.
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
+        public bool isPlaying { get { return m_Playing; } }
 
-        public void Play()
-        {
-            m_Playing = clip != null;
-            m_Paused = false;
-        }
+        public void Play() { m_Playing = clip != null; }
+        public void Stop() { m_Playing = false; }
 
-        public void Stop() { m_Playing = m_Paused = false; }
-        public void Pause() { m_Paused = m_Playing; }
-        public void UnPause() { m_Paused = false; }
+        public void PlayOneShot(AudioClip clip) { Record(clip, transform.position, volume); }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Record(clip, transform.position, volume * volumeScale); }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { Record(clip, position, volume); }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { Record(clip, position, volume); }
 
         static void Record(AudioClip clip, Vector3 position, float volume)
         {

@@ -1,15 +1,7 @@
-// Stand-in for Unity's ScriptableObject: a plain asset object made by CreateInstance.
-using System;
-
+// Stand-in for Unity's ScriptableObject: a plain asset object.
 namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Texture, Texture2D (pixels kept in a Color[]) and Sprite.
-using System;
-
 namespace UnityEngine
 {
     public class Texture : Object
@@ -33,34 +31,19 @@ namespace UnityEngine
             return m_Pixels[Mathf.Clamp(y, 0, m_Height - 1) * m_Width + Mathf.Clamp(x, 0, m_Width - 1)];
         }
 
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors.Length != m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            m_Pixels = (Color[])colors.Clone();
-        }
-
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
     }
 
     public sealed class Sprite : Object
     {
         Texture2D m_Texture;
-        Rect m_Rect;
-        Vector2 m_Pivot;
-        float m_PixelsPerUnit;
 
         public Texture2D texture { get { return m_Texture; } }
-        public Rect rect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
 
-        // pivot is given relative to the rect (0..1) and kept in pixels, as Unity does. A placeholder:
-        // Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) (then set its name).
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        // Only the texture is kept. A placeholder: Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) (then set its name).
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), m_PixelsPerUnit = pixelsPerUnit };
+            return new Sprite { m_Texture = texture };
         }
     }
 }
