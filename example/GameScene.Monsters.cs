@@ -87,14 +87,7 @@ public static partial class GameScene
     /// </summary>
     private static GameObject MonsterBody(string name)
     {
-        GameObject go = Scene.Prefab(name);
-        go.tag = "Attackable";
-        CharacterController body = go.AddComponent<CharacterController>();
-        body.center = new Vector3(0, 1, 0);
-        body.radius = 0.5f;
-        body.height = 2;
-        go.AddComponent<Animator>();
-        Scene.Make("Aim", go.transform).transform.localPosition = new Vector3(0, 1, 0);
+        GameObject go = Body(name, new Vector3(0, 1, 0));
 
         // The bar sits on a screen-space canvas: FixedHUDBar moves it over the monster's screen point.
         GameObject canvas = Scene.Make("HealthBar", go.transform);

@@ -195,21 +195,30 @@ public static partial class GameScene
     }
 
     /// <summary>
-    /// The champion prefab: an "Attackable" body, its stats, the aim point and its four default skills.
+    /// An "Attackable" prefab body: a CharacterController, an Animator and the "Aim" child where projectiles start.
     /// </summary>
-    private static Champion MakeChampion(List<Skill> skills)
+    private static GameObject Body(string name, Vector3 aim)
     {
-        GameObject go = Scene.Prefab("Champion");
+        GameObject go = Scene.Prefab(name);
         go.tag = "Attackable";
         CharacterController body = go.AddComponent<CharacterController>();
         body.center = new Vector3(0, 1, 0);
         body.radius = 0.5f;
         body.height = 2;
         go.AddComponent<Animator>();
-        GameObject aim = Scene.Make("aim", go.transform);
-        aim.transform.localPosition = new Vector3(0, 1, 0.6f);
+        Scene.Make("Aim", go.transform).transform.localPosition = aim;
+        return go;
+    }
+
+    /// <summary>
+    /// The champion prefab: an "Attackable" body, its stats, the aim point and its four default skills.
+    /// </summary>
+    private static Champion MakeChampion(List<Skill> skills)
+    {
+        GameObject go = Body("Champion", new Vector3(0, 1, 0.6f));
+        Transform aim = go.transform.Find("Aim");
         return Scene.Add<Champion>(go, "baseHealth", 100, "baseMana", 100, "baseDamage", 10, "baseResistance", 2,
-            "baseSpeed", 5, "baseHealthRegen", 1, "baseManaRegen", 2, "baseGold", 100, "aim", aim.transform,
+            "baseSpeed", 5, "baseHealthRegen", 1, "baseManaRegen", 2, "baseGold", 100, "aim", aim,
             "DefaultAutoSkill", skills.Find(s => s is MeleeAttack), "DefaultASkill", skills.Find(s => s is FireBall),
             "DefaultESkill", skills.Find(s => s is BasicHeal), "DefaultSpaceSkill", skills.Find(s => s is Teleportation));
     }
