@@ -168,7 +168,7 @@ namespace Tests
             Assert.Equal(1, Controller(0).index);
             Assert.Equal(16, Controller(5).index);
 
-            Type("press VerticalDown", "press Submit", "wait 0.1", "press Cancel", "press VerticalDown", "click PauseMenuSubmit", "wait 0.02");
+            Type("press VerticalDown", "press Submit", "wait 0.1", "press Cancel", "press VerticalDown", "press Submit");
             Assert.Equal(5, ShownMenu());
             Type("press Submit");
             Assert.Equal(2, ShownMenu());
