@@ -174,8 +174,7 @@ public class Inventaire : MonoBehaviour
             else
             {
                 Debug.Log("Pas de consommable");
-                // An empty list sets numLastSlot back to 0 in every branch, including the Items
-                // and Sorts ones.
+                // An empty list sets its own next cell back to 0.
                 numLastSlot = 0;
             }
         }
@@ -223,7 +222,7 @@ public class Inventaire : MonoBehaviour
             else
             {
                 Debug.Log("Moins de 0 items");
-                numLastSlot = 0;
+                numLastSlotItems = 0;
             }
         }
         else if (typeInv == "Sorts")
@@ -267,7 +266,7 @@ public class Inventaire : MonoBehaviour
             else
             {
                 Debug.Log("Moins de 0");
-                numLastSlot = 0;
+                numLastSlotSorts = 0;
             }
         }
         // The canvas is shown even when the list is empty, which gives an empty grid.

@@ -127,6 +127,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEmptySpellsViewLeavesTheConsumablesNextCellAlone()
+        {
+            string screen = Start("press I; press P; press R; press I; show");
+            Assert.Contains("[text] Case0Nombre: 2", screen);
+            Assert.Equal("pomme", Get<Image>("Case0Icone").sprite.name);
+            Assert.Equal("banane", Get<Image>("Case3Icone").sprite.name);
+        }
+
+        [Fact]
         public void BoutiqueSellsWhatIsAffordableIntoTheInventaire()
         {
             Start("press M");
