@@ -316,12 +316,19 @@ public static class SandboxScene
             new Vector3(20, 0, -15), new Vector3(26, 0, -15), new Vector3(26, 0, -9), new Vector3(20, 0, -9)
         });
 
-        GameObject obtato = Model("ObtaToEnemy", new Vector3(-12, 0, 12));
-        Scene.Add<Enemy>(obtato, "target", player, "initState", "");
-        obtato.AddComponent<PatrolPointManager>();
+        ObtaTo("ObtaToEnemy", new Vector3(-12, 0, 12), player, "");
+        ObtaTo("ObtaToPatrol", new Vector3(-12, 0, -12), player, StateAI.PATROLING);
+        ObtaTo("ObtaToFleeing", new Vector3(12, 0, -12), player, StateAI.FLEEING);
 
         Model("TestTree", new Vector3(-20, 0, 15)).AddComponent<TestTree>();
         Model("DummyTree", new Vector3(-22, 0, 18)).AddComponent<DummyTree>();
+    }
+
+    private static void ObtaTo(string name, Vector3 position, GameObject player, string initState)
+    {
+        GameObject obtato = Model(name, position);
+        Scene.Add<Enemy>(obtato, "target", player, "initState", initState);
+        obtato.AddComponent<PatrolPointManager>();
     }
 
     private static GameObject Area(string name, Transform parent, float radius)

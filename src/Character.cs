@@ -85,6 +85,8 @@ public class Character : MonoBehaviour
 
         if (Playable){
 
+            SetDirection(new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")).normalized);
+
             // The "Auto" animator flag suspends the walk and idle switching.
             if (!m_animator.GetBool("Auto"))
             {

@@ -56,6 +56,7 @@ public class LaseratorIA : MonoBehaviour
         } else if( !onTheLookout ) {
             UnityEngine.Debug.Log("ON THE LOOKOUT TRUE");
             onTheLookout = true;
+            _tree.Tick();
         }
 
          

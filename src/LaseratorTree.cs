@@ -4,8 +4,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// Builds the hit-and-flee tree and hands it to LaseratorIA, which ticks it only while the player
-/// is in range.
+/// Builds the hit-and-flee tree and hands it to LaseratorIA, which ticks it while the player is in
+/// range and each time it goes back on the lookout.
 /// </summary>
 public class LaseratorTree : MonoBehaviour
 {

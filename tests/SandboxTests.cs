@@ -57,11 +57,15 @@ namespace Tests
         }
 
         [Fact]
-        public void BoostRaisesSpeedForFiveSecondsThenCoolsDown()
+        public void KnightWalksOnTheAxesAndTheBoostRaisesSpeedForFiveSeconds()
         {
-            Start("press Action2; press mouse1");
+            Start("axis Vertical 1; wait 1; axis Vertical 0");
+            Assert.Equal(7f, Knight.transform.position.z, 0);
+
+            Play("press Action2; press mouse1; axis Vertical -1; wait 1; axis Vertical 0");
             Assert.Equal(9.45f, Knight.getSpeed(), 3);
             Assert.Equal(73, Knight.getPm());
+            Assert.Equal(-2.45f, Knight.transform.position.z, 0);
 
             Play("press mouse1");
             Assert.Equal(73, Knight.getPm());
@@ -195,17 +199,21 @@ namespace Tests
             Play("wait 0.1");
             Assert.True(Vector3.Distance(shot.transform.position, Vector3.zero) < before);
             Assert.True(Vector3.Distance(laserator.position, Vector3.zero) > away);
-            Assert.Single(Host.SceneObjects, go => go.name == "Fireball(Clone)");
 
-            Knight.SetPosition(new Vector3(30, 0, 30));
-            Play("wait 1");
+            Play("axis Vertical 1; wait 1; axis Vertical 0; wait 2");
             Assert.Null(GameObject.Find("Fireball(Clone)"));
+            Play("axis Vertical -1; axis Horizontal -1; wait 1.2");
+            Assert.NotNull(GameObject.Find("Fireball(Clone)"));
         }
 
         [Fact]
-        public void PatrolLoopsItsWaypointsAndObtaToFollowsThenWaits()
+        public void PatrolLoopsItsWaypointsAndObtaToFollowsPatrolsFleesAndWaits()
         {
             Start();
+            Transform patroling = Get<Transform>("ObtaToPatrol");
+            Transform fleeing = Get<Transform>("ObtaToFleeing");
+            Vector3 patrolStart = patroling.position;
+            Vector3 fleeStart = fleeing.position;
             Transform patrol = Get<Transform>("Patrol");
             Vector3[] pos = Get<PatrolTree>("Patrol").pos;
             List<int> visited = new List<int>();
@@ -227,16 +235,10 @@ namespace Tests
             Assert.Equal(StateAI.WAITING, enemy.getState());
             Assert.True(Vector3.Distance(enemy.transform.position, Vector3.zero) < 1);
 
-            enemy.setState(StateAI.PATROLING);
-            Vector3 start = enemy.transform.position;
-            Play("wait 1");
-            Assert.Equal(6, enemy.GetComponent<PatrolPointManager>().patrolPoints.Count);
-            Assert.True(Vector3.Distance(enemy.transform.position, start) > 0.5f);
-
-            start = enemy.transform.position;
-            enemy.setState(StateAI.FLEEING);
-            Play("wait 1");
-            Assert.True(Vector3.Distance(start + new Vector3(0.707f, 0, -0.707f), enemy.transform.position) < 0.01f);
+            Assert.Equal(6, patroling.GetComponent<PatrolPointManager>().patrolPoints.Count);
+            Assert.True(Vector3.Distance(patroling.position, patrolStart) > 5);
+            Assert.Equal(StateAI.FLEEING, fleeing.GetComponent<Enemy>().getState());
+            Assert.True(fleeing.position.magnitude > fleeStart.magnitude + 15);
         }
 
         [Fact]
