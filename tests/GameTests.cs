@@ -223,12 +223,16 @@ namespace Tests
         {
             Start();
             NewGame();
-            Vector3 start = Champion.transform.position;
-            Type("axis Horizontal -1", "axis Vertical 1", "wait 1", "axis Horizontal 0", "axis Vertical 0", "wait 0.1");
+            Vector3 home = Champion.transform.position;
+            // The border wall one cell east of the base spawn stops the champion; then it walks back west.
+            Type("axis Horizontal 1", "wait 0.5", "axis Horizontal -1", "wait 1", "axis Horizontal 0", "wait 0.1");
+            Assert.Equal(home.x + 1 - 5, Champion.transform.position.x, 1);
 
+            Vector3 start = Champion.transform.position;
+            Type("axis Horizontal -1", "axis Vertical -1", "wait 1", "axis Horizontal 0", "axis Vertical 0", "wait 0.1");
             Vector3 moved = Champion.transform.position - start;
             Assert.Equal(5f, moved.magnitude, 1);
-            Assert.Equal(moved.z, -moved.x, 3);
+            Assert.Equal(moved.z, moved.x, 3);
             Vector3 mouse = Champion.transform.position + new Vector3(3, 0, -4);
             Type("point " + mouse.x + " " + mouse.z, "wait 0.04");
             Assert.True(Vector3.Angle(Champion.transform.forward, mouse - Champion.transform.position) < 1);

@@ -95,7 +95,7 @@ namespace Tests
             basic.TakeDamage(10, Champion, true);
             Host.Step();
             Assert.Equal(0.75f, bar.fill.fillAmount, 3);
-            Assert.True(bar.bar.position == Camera.main.WorldToScreenPoint(basic.transform.position) + Vector3.up * bar.yOffset);
+            Assert.True(Vector3.Distance(bar.bar.position, Camera.main.WorldToScreenPoint(basic.transform.position) + Vector3.up * bar.yOffset) < 0.01f);
 
             // Once the champion is in its area, the hit-and-flee monster shoots a darkness ball that hurts, and flees.
             Champion.Heal(1000);

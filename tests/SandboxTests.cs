@@ -62,10 +62,10 @@ namespace Tests
             Start("axis Vertical 1; wait 1; axis Vertical 0");
             Assert.Equal(7f, Knight.transform.position.z, 0);
 
-            Play("press Action2; press mouse1; axis Vertical -1; wait 1; axis Vertical 0");
+            Play("press Action2; press mouse1; axis Horizontal -1; wait 1; axis Horizontal 0");
             Assert.Equal(9.45f, Knight.getSpeed(), 3);
             Assert.Equal(73, Knight.getPm());
-            Assert.Equal(-2.45f, Knight.transform.position.z, 0);
+            Assert.Equal(-9.45f, Knight.transform.position.x, 0);
 
             Play("press mouse1");
             Assert.Equal(73, Knight.getPm());

@@ -94,7 +94,9 @@ namespace UnityEngine
             return bo;
         }
 
-        // Moves the object; walls do not stop it.
+        // Moves the object one axis at a time, sliding along what stops it: an axis' step is refused when it would bring
+        // the controller into a non-trigger collider of another object that it was not already in before the step (so
+        // the ground under it, or a collider it starts inside, never pins it). Faces that only touch do not stop it.
         public void Move(Vector3 motion)
         {
             if (!enabled || !gameObject.activeInHierarchy)
@@ -102,7 +104,20 @@ namespace UnityEngine
                 Debug.LogWarning("CharacterController.Move called on inactive controller");
                 return;
             }
-            transform.position += motion;
+            foreach (Vector3 step in new[] { new Vector3(motion.x, 0f, 0f), new Vector3(0f, motion.y, 0f), new Vector3(0f, 0f, motion.z) })
+            {
+                if (step.sqrMagnitude == 0f) continue;
+                Vector3 from = transform.position;
+                List<Collider> touched = Host.s_colliders.FindAll(Blocks);
+                transform.position = from + step;
+                if (Host.s_colliders.Exists(c => Blocks(c) && !touched.Contains(c))) transform.position = from;
+            }
+        }
+
+        bool Blocks(Collider c)
+        {
+            Segment(out Vector3 a, out Vector3 b, out float r);
+            return c.Active && !c.isTrigger && c.gameObject != gameObject && Geometry.Overlap(c, a, b, r - 0.01f);
         }
     }
 
