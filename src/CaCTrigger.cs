@@ -67,7 +67,7 @@ public class CaCTrigger : MonoBehaviour
         if(other.gameObject == dragon.player.gameObject){
             playerCaC = false;
             dragon.IsNearPlayer = false;
-            // The approach resumes 5 s after the player leaves, even if the player comes back
+            // The approach resumes 5 s after the player leaves, unless the player has come back
             // meanwhile.
             StartCoroutine(setApproach());
             dragon.moveAwayPlayer = false;
@@ -77,7 +77,9 @@ public class CaCTrigger : MonoBehaviour
     IEnumerator setApproach()
     {
         yield return new WaitForSeconds(5.0f);
-        dragon.approachPlayer = true;
+        if(!playerCaC){
+            dragon.approachPlayer = true;
+        }
     }
 
     IEnumerator playerAreInCaC()

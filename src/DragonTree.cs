@@ -292,8 +292,13 @@ public class DragonTree : MonoBehaviour
     private TaskStatus Hidding() { 
 
         // Looks the shelter up by object name each time, so it depends on an object called
-        // "HidePlayer" being in the scene.
+        // "HidePlayer" being in the scene. With none left, the dragon stops looking for one.
         GameObject abri = GameObject.Find("HidePlayer");
+        if (abri == null)
+        {
+            dragon.goHide = false;
+            return TaskStatus.Failure;
+        }
         StartCoroutine(GoToGameObject(abri));
         return TaskStatus.Success;
     }
@@ -301,6 +306,11 @@ public class DragonTree : MonoBehaviour
     private TaskStatus getHealth() {
         // Looks the pickup up by its instantiated clone name, so a renamed prefab breaks healing.
         GameObject health = GameObject.Find("HealthPrefab(Clone)");
+        if (health == null)
+        {
+            dragon.goGetHealth = false;
+            return TaskStatus.Failure;
+        }
         StartCoroutine(GoToGameObject(health));
         return TaskStatus.Success;
     }
@@ -363,8 +373,8 @@ public class DragonTree : MonoBehaviour
         Vector3 var = destination.transform.position;
         var.Normalize();
         // Keeps moving while either the hide flag or the heal flag is set; these are cleared
-        // elsewhere.
-        while (dragon.goHide || dragon.goGetHealth)
+        // elsewhere. A destination gone on the way ends the move, and the tick looks again.
+        while (destination != null && (dragon.goHide || dragon.goGetHealth))
         {
             var = destination.transform.position - dragon.transform.position;
             var.Normalize();

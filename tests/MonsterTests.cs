@@ -67,6 +67,31 @@ namespace Tests
             throw new InvalidOperationException("no such cell");
         }
 
+        /// <summary>
+        /// A new game, the champion where a clear lane of 14 runs mostly along z: its place and the lane's direction.
+        /// </summary>
+        private static (Vector3, Vector3) Lane()
+        {
+            NewGame();
+            Vector3[] dirs = Enumerable.Range(0, 12).Select(i => Quaternion.Euler(0, 30 * i, 0) * Vector3.forward).Where(d => Mathf.Abs(d.z) > 0.5f).ToArray();
+            (Vector3 home, Vector3 dir) = Map.Where(c => !Map[c]).SelectMany(c => dirs.Select(d => (Map.CellCenter(c), d)))
+                .First(t => Enumerable.Range(0, 57 * 3).All(i => Free(t.Item1 + t.d * (i / 3 * 0.25f) + Vector3.Cross(t.d, Vector3.up) * (i % 3 - 1) * 0.6f)));
+            Champion.SetPosition(home);
+            return (home, dir);
+        }
+
+        // Runs the seconds with the champion kept alive; true when the dragon clawed, threw a flame or exploded.
+        private static bool DragonAttacks(float seconds)
+        {
+            int sounds = AudioSource.ClipsPlayedAtPoint.Count;
+            for (int i = 0; i < seconds * 50; i++)
+            {
+                Champion.Heal(1000);
+                Host.Step();
+            }
+            return Played(10, sounds) || Played(4, sounds) || Played(3, sounds);
+        }
+
         private static bool Played(int sfx, int from = 0)
         {
             AudioClip clip = SfxManager.Instance.sfxList[sfx].clip;
@@ -168,12 +193,7 @@ namespace Tests
         [Fact]
         public void TheDragonApproachesAttacksBacksOffDodgesHealsAndHides()
         {
-            NewGame();
-            // The champion where a clear lane of 14 runs mostly along z.
-            Vector3[] dirs = Enumerable.Range(0, 12).Select(i => Quaternion.Euler(0, 30 * i, 0) * Vector3.forward).Where(d => Mathf.Abs(d.z) > 0.5f).ToArray();
-            (Vector3 home, Vector3 dir) = Map.Where(c => !Map[c]).SelectMany(c => dirs.Select(d => (Map.CellCenter(c), d)))
-                .First(t => Enumerable.Range(0, 57 * 3).All(i => Free(t.Item1 + t.d * (i / 3 * 0.25f) + Vector3.Cross(t.d, Vector3.up) * (i % 3 - 1) * 0.6f)));
-            Champion.SetPosition(home);
+            (Vector3 home, Vector3 dir) = Lane();
             GameObject prefab = Level.bossPrefabs[0];
 
             // From afar it comes into reach, attacks (claw, flame or explosion sounds), then backs off out of its far zone.
@@ -245,6 +265,47 @@ namespace Tests
             Assert.InRange(Vector3.Distance(dragon.transform.position, new Vector3(center.x, 0, center.z)), 0, 4);
             Host.Run(2);
             Assert.True(Vector3.Dot(shelter.transform.Find("HidePlayer").position - center, home - center) < 0);
+        }
+
+        [Fact]
+        public void TheDragonDropsAShelterGoneOnTheWayAndFightsOn()
+        {
+            (Vector3 home, Vector3 dir) = Lane();
+            DragonIA dragon = Spawn<DragonIA>(Level.bossPrefabs[0], home + dir * 14);
+            GameObject shelter = Object.Instantiate(((Abri)dragon.Abri).abriPrefab, home + dir * 9, Quaternion.identity);
+            for (int i = 0; i < 50 && !dragon.goHide; i++)
+            {
+                Host.Step();
+            }
+            Assert.True(dragon.goHide);
+            Object.Destroy(shelter);
+
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Assert.True(DragonAttacks(10));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
+        public void TheDragonFightsAChampionWhoStepsOutOfItsReachAndBackIn()
+        {
+            (Vector3 home, Vector3 dir) = Lane();
+            DragonIA dragon = Spawn<DragonIA>(Level.bossPrefabs[0], home + dir * 3.2f);
+            Champion.SetPosition(home - dir * 2);
+            Host.Run(3.1f);
+            Champion.SetPosition(home);
+            Host.Run(2.4f);
+            // The approach 5 s after the champion left comes to nothing while it stands in reach.
+            Assert.False(dragon.approachPlayer);
+            Assert.True(DragonAttacks(10));
         }
 
         [Fact]
