@@ -104,20 +104,23 @@ namespace UnityEngine
                 Debug.LogWarning("CharacterController.Move called on inactive controller");
                 return;
             }
+            List<Collider> inside = Inside();
             foreach (Vector3 step in new[] { new Vector3(motion.x, 0f, 0f), new Vector3(0f, motion.y, 0f), new Vector3(0f, 0f, motion.z) })
             {
                 if (step.sqrMagnitude == 0f) continue;
                 Vector3 from = transform.position;
-                List<Collider> touched = Host.s_colliders.FindAll(Blocks);
                 transform.position = from + step;
-                if (Host.s_colliders.Exists(c => Blocks(c) && !touched.Contains(c))) transform.position = from;
+                List<Collider> now = Inside();
+                if (now.Exists(c => !inside.Contains(c))) transform.position = from;
+                else inside = now;
             }
         }
 
-        bool Blocks(Collider c)
+        // The non-trigger colliders of other objects that the controller's shape is in, less a 0.01 contact offset.
+        List<Collider> Inside()
         {
             Segment(out Vector3 a, out Vector3 b, out float r);
-            return c.Active && !c.isTrigger && c.gameObject != gameObject && Geometry.Overlap(c, a, b, r - 0.01f);
+            return Host.s_colliders.FindAll(c => c.Active && !c.isTrigger && c.gameObject != gameObject && Geometry.Overlap(c, a, b, r - 0.01f));
         }
     }
 
