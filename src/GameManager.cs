@@ -216,7 +216,8 @@ public class GameManager : Singleton<GameManager>, IGameManagerMessageTarget
     public void LevelCallBack(int score, bool won = true)
     {
         Debug.Log("QUIT IMPOSSIBLE");
-        totalScore += score;
+        // The level's score already carries the total of the levels before it.
+        totalScore = score;
         if (won)
         {
             Debug.Log("Level ended");

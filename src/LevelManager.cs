@@ -184,8 +184,9 @@ public class LevelManager : MonoBehaviour
     private void OnEntityDied(Entity entity)
     {
         Debug.Log("Entity destroyed " + LevelContainer.transform.childCount);
-        // Every entity death is counted, the boss included.
+        // Every entity death is counted, the boss included, and adds one to the score.
         killedEnemies++;
+        score++;
         EventManager.Instance.Raise(new LevelEnemyCountChangedEvent() {killedEnemies = killedEnemies, minKilledEnemies = minKilledEnemies});
         Singleton<SfxManager>.Instance.Play3DFromSFXList(11, entity.transform);
 

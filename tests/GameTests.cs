@@ -67,17 +67,21 @@ namespace Tests
 
         private static Transform Level => LevelManager.Instance.LevelContainer.transform;
 
+        private static void Kill(int monsters)
+        {
+            for (int i = 0; i < monsters; i++)
+            {
+                Level.GetChild(i).GetComponent<Entity>().TakeDamage(10000, Champion);
+            }
+            Host.Step();
+        }
+
         /// <summary>
         /// Kills half the monsters, then the boss that comes: the level is won and the skill choice shows.
         /// </summary>
         private static void WinLevel()
         {
-            int half = Level.childCount / 2;
-            for (int i = 0; i < half; i++)
-            {
-                Level.GetChild(i).GetComponent<Entity>().TakeDamage(10000, Champion);
-            }
-            Host.Step();
+            Kill(Level.childCount / 2);
             Level.GetComponentInChildren<DragonIA>().TakeDamage(10000, Champion);
             Host.Step();
         }
@@ -451,14 +455,13 @@ namespace Tests
 
             for (int level = 2; level <= 4; level++)
             {
-                LevelManager.Instance.score = 4;
                 WinLevel();
                 Type("click SpellIcon0", "click BindE", "wait 0.1");
             }
             Assert.Equal(4, ShownMenu());
             Assert.Equal(GameState.gameMenu, Game.GameState);
-            Assert.Equal(Game.totalScore, PlayerPrefs.GetInt("HIGHSCORE"));
-            Assert.True(Game.totalScore > 0);
+            // Half of 10, 15, 20 and 25 monsters, and the four bosses.
+            Assert.Equal(5 + 7 + 10 + 12 + 4, PlayerPrefs.GetInt("HIGHSCORE"));
 
             Type("press VerticalDown", "press Submit");
             Assert.True(Host.QuitRequested);
@@ -469,23 +472,23 @@ namespace Tests
         {
             Start(3);
             NewGame();
-            LevelManager.Instance.score = 5;
+            Kill(4);
             Champion.TakeDamage(1000, null);
             Type("wait 0.1");
 
             Assert.Equal(3, ShownMenu());
             Assert.Equal(GameState.gameOver, Game.GameState);
             Assert.Equal(0, Level.childCount);
-            Assert.Equal(5, PlayerPrefs.GetInt("HIGHSCORE"));
+            Assert.Equal(4, PlayerPrefs.GetInt("HIGHSCORE"));
             Type("press Submit", "wait 0.1");
             Assert.Equal(0, ShownMenu());
-            Assert.Contains("[text] TopScore: Top Score : 5", Screen());
+            Assert.Contains("[text] TopScore: Top Score : 4", Screen());
 
             Type("press Submit", "wait 0.1");
-            LevelManager.Instance.score = 4;
+            Kill(2);
             Champion.TakeDamage(1000, null);
             Type("wait 0.1", "press VerticalDown", "press Submit");
-            Assert.Equal(5, PlayerPrefs.GetInt("HIGHSCORE"));
+            Assert.Equal(4, PlayerPrefs.GetInt("HIGHSCORE"));
             Assert.True(Host.QuitRequested);
         }
 
