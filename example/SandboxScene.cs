@@ -364,9 +364,11 @@ public static class SandboxScene
             "smokeParticleSystem", Particles("FireSmoke", fire.transform));
         GameObject hose = Scene.Make("WaterHose");
         hose.transform.position = new Vector3(15, 0, 6);
-        hose.AddComponent<ParticleSystem>().Play();
+        ParticleSystem water = hose.AddComponent<ParticleSystem>();
+        water.startSpeed = 2f;
+        water.startLifetime = 3f;
+        water.Play();
         hose.AddComponent<ParticleCollision>();
-        Scene.Add<ParticleReach>(hose, "speed", 2f, "lifetime", 3f);
 
         Scene.Make("afficherItems").AddComponent<afficherItems>();
 
@@ -382,34 +384,5 @@ public static class SandboxScene
         ParticleSystem particles = Scene.Make(name, parent).AddComponent<ParticleSystem>();
         particles.Play();
         return particles;
-    }
-}
-
-/// <summary>
-/// The particle physics Unity runs for a playing ParticleSystem: its particles fly `speed` units a second for
-/// `lifetime` seconds, and every collider they reach gets the system's collision (OnParticleCollision).
-/// </summary>
-public class ParticleReach : MonoBehaviour
-{
-    public float speed = 2f;
-    public float lifetime = 3f;
-    private float playing;
-
-    private void Update()
-    {
-        ParticleSystem particles = GetComponent<ParticleSystem>();
-        if (!particles.isPlaying)
-        {
-            playing = 0;
-            return;
-        }
-        playing += Time.deltaTime;
-        foreach (Collider collider in Physics.OverlapSphere(transform.position, speed * Mathf.Min(playing, lifetime)))
-        {
-            if (collider.gameObject != gameObject && !collider.isTrigger)
-            {
-                particles.Collide(collider, collider.transform.position);
-            }
-        }
     }
 }

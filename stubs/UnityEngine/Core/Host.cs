@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
         internal static readonly List<Collider> s_colliders = new List<Collider>();
         internal static readonly List<Camera> s_cameras = new List<Camera>();
+        static readonly List<ParticleSystem> s_particles = new List<ParticleSystem>();
         static readonly List<MonoBehaviour> s_startQueue = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
@@ -41,6 +42,7 @@ namespace UnityEngine
             s_behaviours.Clear();
             s_colliders.Clear();
             s_cameras.Clear();
+            s_particles.Clear();
             s_startQueue.Clear();
             s_coroutines.Clear();
             s_destroyQueue.Clear();
@@ -102,7 +104,7 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++) Step(0.02f);
         }
 
-        // One frame: starts, fixed updates with triggers, updates, coroutines, late updates, destroys, input edges.
+        // One frame: starts, fixed updates with triggers, updates, particles, coroutines, late updates, destroys, input edges.
         public static void Step(float seconds = 0.02f)
         {
             Time.s_frameCount++;
@@ -121,6 +123,7 @@ namespace UnityEngine
                 Physics.UpdateTriggers();
             }
             SendAll("Update");
+            foreach (ParticleSystem p in s_particles.ToArray()) p.Simulate(dt);
             RunCoroutines();
             SendAll("LateUpdate");
             RunDestroys();
@@ -134,6 +137,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) s_behaviours.Add(mb);
             else if (c is Collider col) s_colliders.Add(col);
             else if (c is Camera cam) s_cameras.Add(cam);
+            else if (c is ParticleSystem p) s_particles.Add(p);
         }
 
         // ---- messages ----
@@ -377,6 +381,7 @@ namespace UnityEngine
             s_behaviours.RemoveAll(b => b.m_destroyed);
             s_colliders.RemoveAll(b => b.m_destroyed);
             s_cameras.RemoveAll(b => b.m_destroyed);
+            s_particles.RemoveAll(b => b.m_destroyed);
         }
 
         static void CollectTree(GameObject go, List<GameObject> into)

@@ -1,4 +1,5 @@
-// Stand-in for Unity's ParticleSystem: play state kept; the host delivers collisions with Collide.
+// Stand-in for Unity's ParticleSystem: play state kept; while it plays, its particles fly startSpeed units a second for
+// startLifetime seconds and every collider they reach gets the system's collision (Collide), each frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,7 +21,25 @@ namespace UnityEngine
         [EngineLink] bool m_Playing;
         [EngineLink] readonly List<ParticleCollisionEvent> m_Collisions = new List<ParticleCollisionEvent>();
 
+        [EngineLink] float m_PlayingTime;
+        public float startSpeed;
+        public float startLifetime;
+
         public bool isPlaying { get { return m_Playing; } }
+
+        // Host-facing: one frame of the particles' flight; particles with no speed reach nothing.
+        internal void Simulate(float dt)
+        {
+            if (!m_Playing || !gameObject.IsLive)
+            {
+                m_PlayingTime = 0;
+                return;
+            }
+            m_PlayingTime += dt;
+            if (startSpeed <= 0) return;
+            foreach (Collider collider in Physics.OverlapSphere(transform.position, startSpeed * Mathf.Min(m_PlayingTime, startLifetime)))
+                if (collider.gameObject != gameObject && !collider.isTrigger) Collide(collider, collider.transform.position);
+        }
 
         // With the children's systems, as Unity's default.
         public void Play() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = true; }
