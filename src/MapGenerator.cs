@@ -65,14 +65,6 @@ public class MapGenerator : MonoBehaviour
             }
         }
 
-        if (baseSpawn == null)
-        {
-            baseSpawn = NewChild("Base Spawn", transform);
-        }
-        if (enemySpawn == null)
-        {
-            enemySpawn = NewChild("Enemy Spawn", transform);
-        }
         baseSpawn.position = Map.CellCenter(baseCell);
         enemySpawn.position = Map.CellCenter(enemyCell);
 

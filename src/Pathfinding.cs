@@ -26,17 +26,22 @@ public class Pathfinding
         var cameFrom = new Dictionary<Coord, Coord>();
         var cost = new Dictionary<Coord, int> { [start] = 0 };
         var closed = new HashSet<Coord>();
-        var open = new PriorityQueue<Coord, int>();
-        open.Enqueue(start, Distance(start, goal));
+        var open = new List<Coord> { start };
         Coord best = start;
 
         while (open.Count > 0)
         {
-            Coord current = open.Dequeue();
-            if (!closed.Add(current))
+            // The open cell with the lowest cost plus distance left.
+            Coord current = open[0];
+            foreach (Coord c in open)
             {
-                continue;
+                if (cost[c] + Distance(c, goal) < cost[current] + Distance(current, goal))
+                {
+                    current = c;
+                }
             }
+            open.Remove(current);
+            closed.Add(current);
 
             if (Distance(current, goal) < Distance(best, goal))
             {
@@ -58,7 +63,10 @@ public class Pathfinding
 
                 cost[next] = nextCost;
                 cameFrom[next] = current;
-                open.Enqueue(next, nextCost + Distance(next, goal));
+                if (!open.Contains(next))
+                {
+                    open.Add(next);
+                }
             }
         }
 
