@@ -440,6 +440,7 @@ namespace Tests
             NewGame();
             WinLevel();
             Assert.True(GameObject.Find("SpellSelectionCanvas"));
+            Assert.Equal(0, Level.childCount);
             Assert.Null(GameObject.Find("PositionContainer"));
             Assert.Equal(17, LevelManager.Instance.availableSkills.Count);
 

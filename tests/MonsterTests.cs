@@ -151,7 +151,7 @@ namespace Tests
         }
 
         [Fact]
-        public void KillsCountTheBossComesAtHalfBlinksAndItsDeathEndsTheLevel()
+        public void KillsCountAndTheBossComesOnceAtHalfAndBlinks()
         {
             NewGame();
             Text counter = GameObject.Find("KillCounter").GetComponent<Text>();
@@ -180,14 +180,9 @@ namespace Tests
             Host.Run(0.5f);
             Assert.True(alert.activeSelf);
 
-            // Past half no second boss comes; the boss's death ends the level with the choice of a new skill.
+            // Past half no second boss comes (its death ending the level is GameTests.Job14's).
             monsters[5].TakeDamage(1000, Champion);
             Assert.Single(Level.LevelContainer.GetComponentsInChildren<DragonIA>());
-            boss.TakeDamage(100000, Champion);
-            Host.Step();
-            Assert.Equal("7 / 5", counter.text);
-            Assert.Equal(0, Level.LevelContainer.transform.childCount);
-            Assert.NotNull(GameObject.Find("SpellSelectionCanvas"));
         }
 
         [Fact]
@@ -196,7 +191,7 @@ namespace Tests
             (Vector3 home, Vector3 dir) = Lane();
             GameObject prefab = Level.bossPrefabs[0];
 
-            // From afar it comes into reach, attacks (claw, flame or explosion sounds), then backs off out of its far zone.
+            // From afar it comes into reach, attacks with its flame, drops shelters and spheres, then backs off out of its far zone.
             DragonIA dragon = Spawn<DragonIA>(prefab, home + dir * 12);
             int sounds = AudioSource.ClipsPlayedAtPoint.Count;
             float nearest = 12, farthest = 0;
@@ -220,7 +215,8 @@ namespace Tests
             }
             Assert.InRange(nearest, 0, 4);
             Assert.True(farthest > 10);
-            Assert.True(shelters != null || Played(10, sounds) || Played(4, sounds) || Played(3, sounds));
+            Assert.NotNull(shelters);
+            Assert.True(Played(4, sounds));
 
             // The champion's fire ball makes it dash sideways at its dodge speed.
             dragon = Spawn<DragonIA>(prefab, home + dir * 7);

@@ -271,11 +271,7 @@ namespace Tests
             Assert.True(Vector3.Distance(orbit.position, before) > 0.5f);
             Assert.Equal(2f, Vector3.Distance(orbit.position, Knight.transform.position), 2);
 
-            // The typed `axis Mouse ScrollWheel 0.5` cannot name this axis (Commands splits on the space): set it as the device does.
-            Host.SetAxis("Mouse ScrollWheel", 0.5f);
-            Play("wait 0.1");
-            Host.SetAxis("Mouse ScrollWheel", 0);
-            Play("wait 2");
+            Play("axis Mouse ScrollWheel 0.5; wait 0.1; axis Mouse ScrollWheel 0; wait 2");
             Assert.Equal(3f, Get<Camera>("OrbitCamera").orthographicSize, 1);
 
             Play("hover StatsVie");
