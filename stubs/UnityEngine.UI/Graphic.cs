@@ -9,7 +9,7 @@ namespace UnityEngine.UI
         [SerializeField] bool m_RaycastTarget = true;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
+        public virtual bool raycastTarget { get { return m_RaycastTarget; } }
 
         // A UI object has a RectTransform (Unity requires one); a plain Transform is turned into one on first use.
         public RectTransform rectTransform

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
+        public Quaternion localRotation { set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 
         public Vector3 position
@@ -36,8 +36,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -148,7 +146,7 @@ namespace UnityEngine
 
         internal RectTransform() { }
 
-        public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
+        public Vector2 sizeDelta { set { m_sizeDelta = value; } }
         public Rect rect { get { return new Rect(-m_pivot.x * m_sizeDelta.x, -m_pivot.y * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y); } }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)

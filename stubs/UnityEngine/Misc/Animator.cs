@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator: parameters and the played state are stored, nothing is animated.
+// Stand-in for Unity's Animator: parameters are stored, nothing is animated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,12 +6,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [EngineLink] readonly Dictionary<string, float> m_Params = new Dictionary<string, float>();
-        [EngineLink] string m_State = "";
 
-        // Host-facing: the last state passed to Play.
-        public string currentState { get { return m_State; } }
-
-        public void Play(string stateName) { m_State = stateName; }
+        public void Play(string stateName) { }
         public void SetBool(string name, bool value) { m_Params[name] = value ? 1f : 0f; }
         public bool GetBool(string name) { return m_Params.TryGetValue(name, out float v) && v != 0f; }
         // Without a controller no transition consumes a trigger: it stays set.

@@ -6,13 +6,11 @@ namespace UnityEngine
 {
     public struct ParticleCollisionEvent
     {
-        public ParticleCollisionEvent(Vector3 intersection, Component colliderComponent)
+        public ParticleCollisionEvent(Component colliderComponent)
         {
-            this.intersection = intersection;
             this.colliderComponent = colliderComponent;
         }
 
-        public Vector3 intersection { get; }
         public Component colliderComponent { get; }
     }
 
@@ -38,7 +36,7 @@ namespace UnityEngine
             m_PlayingTime += dt;
             if (startSpeed <= 0) return;
             foreach (Collider collider in Physics.OverlapSphere(transform.position, startSpeed * Mathf.Min(m_PlayingTime, startLifetime)))
-                if (collider.gameObject != gameObject && !collider.isTrigger) Collide(collider, collider.transform.position);
+                if (collider.gameObject != gameObject && !collider.isTrigger) Collide(collider);
         }
 
         // With the children's systems, as Unity's default.
@@ -48,9 +46,9 @@ namespace UnityEngine
         // Host-facing: a particle of this system hits `other` (a collider or any component of the hit object).
         // OnParticleCollision goes to the scripts of this object (with the hit object) and of the hit object (with this one);
         // GetCollisionEvents reads the event during those calls.
-        public void Collide(Component other, Vector3 intersection)
+        public void Collide(Component other)
         {
-            var e = new ParticleCollisionEvent(intersection, other);
+            var e = new ParticleCollisionEvent(other);
             m_Collisions.Add(e);
             try
             {
