@@ -43,10 +43,10 @@ namespace UnityEngine
         public void Play() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = true; }
         public void Stop() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = false; }
 
-        // Host-facing: a particle of this system hits `other` (a collider or any component of the hit object).
+        // A particle of this system hits the collider `other`.
         // OnParticleCollision goes to the scripts of this object (with the hit object) and of the hit object (with this one);
         // GetCollisionEvents reads the event during those calls.
-        public void Collide(Component other)
+        void Collide(Collider other)
         {
             var e = new ParticleCollisionEvent(other);
             m_Collisions.Add(e);
