@@ -338,8 +338,10 @@ namespace Tests
             Player player = Player.Instance;
 
             player.SetASkill(Skill<Teleportation>());
-            Type("point 3 4", "press Action2", "press mouse1");
+            player.SetPosition(Vector3.right);
+            Type("wait 0.04", "point 3 4", "press Action2", "press mouse1");
             Assert.True(Vector3.Distance(new Vector3(3, 0, 4), Champion.transform.position) < 0.01f);
+            Assert.Equal(Vector3.right, AudioSource.ClipsPlayedAtPoint.Last(s => s.clip.name == "Teleport").position);
             Type("point 30 4", "press Action2", "press mouse1");
             Assert.True(Vector3.Distance(new Vector3(3, 0, 4), Champion.transform.position) < 0.01f);
             player.SetPosition(Vector3.zero);

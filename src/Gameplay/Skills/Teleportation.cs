@@ -20,7 +20,7 @@ namespace Gameplay.Skills
                     return false;
                 }
 
-                SfxManager.Instance.Play3DFromSFXList(5, transform);
+                SfxManager.Instance.Play3DFromSFXList(5, source.transform);
                 source.SetPosition(position);
                 return true;
             }
