@@ -59,7 +59,8 @@ public static partial class GameScene
         GameObject sphere = Scene.Prefab("HealthPrefab");
         SphereCollider pickup = sphere.AddComponent<SphereCollider>();
         pickup.isTrigger = true;
-        pickup.radius = 0.5f;
+        // Abri sets the spheres at y 2.5: this reach meets the head of a champion walking under one.
+        pickup.radius = 1f;
         sphere.AddComponent<DragonSphereHealth>();
 
         Abri abri = Scene.Add<Abri>(Scene.Prefab("Abri Skill"), "displayName", "Abri", "cooldown", 10f, "range", 15f,

@@ -61,7 +61,8 @@ public class Entity : MonoBehaviour
 
     protected virtual void Update()
     {
-        characterController.Move(direction * speed.Value * Time.deltaTime);
+        // Entities move on the ground: the vertical part of the direction is left out.
+        characterController.Move(new Vector3(direction.x, 0, direction.z) * speed.Value * Time.deltaTime);
 
         // Regeneration comes by whole seconds.
         regenTime += Time.deltaTime;

@@ -191,10 +191,20 @@ namespace Tests
             (Vector3 home, Vector3 dir) = Lane();
             GameObject prefab = Level.bossPrefabs[0];
 
+            // A champion who walks under a health sphere takes it.
+            GameObject sphere = Object.Instantiate(((Abri)prefab.GetComponent<DragonIA>().Abri).healthPrefab,
+                home + dir * 2 + Vector3.Cross(dir, Vector3.up) * 0.3f + Vector3.up * 2.5f, Quaternion.identity);
+            foreach (string line in new[] { FormattableString.Invariant($"axis Horizontal {dir.x}"), FormattableString.Invariant($"axis Vertical {dir.z}"), "wait 0.6", "axis Horizontal 0", "axis Vertical 0" })
+            {
+                Commands.Execute(line, TextWriter.Null);
+            }
+            Assert.True(sphere == null);
+            Champion.SetPosition(home);
+
             // From afar it comes into reach, attacks with its flame, drops shelters and spheres, then backs off out of its far zone.
             DragonIA dragon = Spawn<DragonIA>(prefab, home + dir * 12);
             int sounds = AudioSource.ClipsPlayedAtPoint.Count;
-            float nearest = 12, farthest = 0;
+            float nearest = 12, farthest = 0, highest = 0;
             GameObject[] shelters = null;
             for (int i = 0; i < 1000; i++)
             {
@@ -203,6 +213,7 @@ namespace Tests
                 Host.Step();
                 float d = Vector3.Distance(dragon.transform.position, home);
                 nearest = Mathf.Min(nearest, d);
+                highest = Mathf.Max(highest, dragon.transform.position.y);
                 farthest = nearest < 4 ? Mathf.Max(farthest, d) : 0;
                 GameObject[] placed = Host.SceneObjects.Where(go => go.GetComponent<DragonAbri>() != null || go.GetComponent<DragonSphereHealth>() != null).ToArray();
                 if (shelters == null && placed.Length > 0)
@@ -217,6 +228,8 @@ namespace Tests
             Assert.True(farthest > 10);
             Assert.NotNull(shelters);
             Assert.True(Played(4, sounds));
+            // It fights on the champion's ground.
+            Assert.Equal(0, highest);
 
             // The champion's fire ball makes it dash sideways at its dodge speed.
             dragon = Spawn<DragonIA>(prefab, home + dir * 7);
@@ -241,7 +254,7 @@ namespace Tests
             // Hurt, it fetches a health sphere that shows up in its far zone.
             dragon = Spawn<DragonIA>(prefab, home + dir * 14);
             dragon.TakeDamage(100, null, true);
-            GameObject sphere = Object.Instantiate(((Abri)dragon.Abri).healthPrefab, home + dir * 9 + Vector3.up * 2.5f, Quaternion.identity);
+            sphere = Object.Instantiate(((Abri)dragon.Abri).healthPrefab, home + dir * 9 + Vector3.up * 2.5f, Quaternion.identity);
             Host.Run(3);
             Assert.True(sphere == null);
             Assert.Equal(dragon.health.Max - 50, dragon.health.Value);
