@@ -24,7 +24,12 @@ namespace Tests
         {
             Host.PlayerPrefsPath = Path.GetTempFileName();
             GameScene.Build(1);
-            foreach (string line in new[] { "press VerticalDown", "press VerticalDown", "press Submit", "wait 0.1" })
+            Type("press VerticalDown", "press VerticalDown", "press Submit", "wait 0.1");
+        }
+
+        private static void Type(params string[] lines)
+        {
+            foreach (string line in lines)
             {
                 Commands.Execute(line, TextWriter.Null);
             }
@@ -194,10 +199,7 @@ namespace Tests
             // A champion who walks under a health sphere takes it.
             GameObject sphere = Object.Instantiate(((Abri)prefab.GetComponent<DragonIA>().Abri).healthPrefab,
                 home + dir * 2 + Vector3.Cross(dir, Vector3.up) * 0.3f + Vector3.up * 2.5f, Quaternion.identity);
-            foreach (string line in new[] { FormattableString.Invariant($"axis Horizontal {dir.x}"), FormattableString.Invariant($"axis Vertical {dir.z}"), "wait 0.6", "axis Horizontal 0", "axis Vertical 0" })
-            {
-                Commands.Execute(line, TextWriter.Null);
-            }
+            Type(FormattableString.Invariant($"axis Horizontal {dir.x}"), FormattableString.Invariant($"axis Vertical {dir.z}"), "wait 0.6", "axis Horizontal 0", "axis Vertical 0");
             Assert.True(sphere == null);
             Champion.SetPosition(home);
 
@@ -234,10 +236,7 @@ namespace Tests
             // The champion's fire ball makes it dash sideways at its dodge speed.
             dragon = Spawn<DragonIA>(prefab, home + dir * 7);
             Vector3 p = dragon.transform.position;
-            foreach (string line in new[] { FormattableString.Invariant($"point {p.x} {p.z}"), "press Action2", "press mouse1" })
-            {
-                Commands.Execute(line, TextWriter.Null);
-            }
+            Type(FormattableString.Invariant($"point {p.x} {p.z}"), "press Action2", "press mouse1");
             float? x0 = null;
             float sideways = 0;
             bool fast = false;
