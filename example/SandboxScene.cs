@@ -197,7 +197,7 @@ public static class SandboxScene
         Text vie = Label("StatsVie", stats.transform, 100, 670, "Vie : 0");
         Text score = Label("StatsScore", stats.transform, 100, 645, "Score : 0");
         Text money = Label("StatsMoney", stats.transform, 100, 620, "Money : 0");
-        Scene.Add<Statistiques>(stats, "txtMoney", money, "txtVie", vie, "txtScore", score, "money", 50, "vie", 40, "score", 0);
+        Scene.Add<Statistiques>(stats, "txtMoney", money, "txtVie", vie, "txtScore", score, "money", 500, "vie", 40, "score", 0);
 
         Inventaire();
         Boutique(player);

@@ -15,10 +15,9 @@ public class Acheter : MonoBehaviour
     private int money;
     /// <summary>
     /// Prices are indexed by numObj - 1, so the order must match the numbers 1 to 13 set in the
-    /// onSelect handlers: armure is 45, epee 25, pomme 500 and the others 10. The prices written
-    /// into the info texts do not come from this array.
+    /// onSelect handlers, and each price is the one written into that handler's info text.
     /// </summary>
-    int[] listePrix = {45, 25, 25, 25, 25, 25, 500, 10, 10, 10, 10, 10, 10}; //Liste de prix des obj
+    int[] listePrix = {250, 250, 250, 250, 250, 250, 250, 150, 200, 200, 175, 300, 300}; //Liste de prix des obj
     Boolean test;
     int numObj;
     String nomObj;
@@ -31,10 +30,9 @@ public class Acheter : MonoBehaviour
         // Takes the third Text under "Stats", so the order of children in that object matters;
         // with fewer than three Text components this throws.
         Money = GameObject.Find("Stats").GetComponentsInChildren<Text>()[2].text;
-        // The purchase checks compare against this field, not against the Money text read above,
-        // so the amount shown in "Stats" has no effect here. Money is never deducted, so the same
-        // check passes on every click.
-        money = 50;
+        // The purchase checks compare against this field, the money of the "Stats" panel; each
+        // purchase takes its price off both.
+        money = GameObject.Find("Stats").GetComponent<Statistiques>().money;
         Debug.Log("Le joueur a : ");
         Debug.Log(Money);
         // Zero means no item is selected; every handler sets a value from 1 upward before any
@@ -54,13 +52,15 @@ public class Acheter : MonoBehaviour
     {
         Debug.Log("Acheter " + nomObj);
         // numObj is 1-based, so the price sits at numObj - 1; with numObj 7 this reads
-        // listePrix[6], which is 500. If no item was selected since Start, numObj is 0 and the
+        // listePrix[6], which is 250. If no item was selected since Start, numObj is 0 and the
         // index -1 throws.
         if(money >= listePrix[numObj - 1]) //si le joueur a assez d'argent
         {
             // nomObj must be one of the names set in the onSelect handlers, since that is the
             // string passed to the inventory.
             InventaireScript.AjouterObjet(nomObj);
+            money -= listePrix[numObj - 1];
+            GameObject.Find("Stats").GetComponent<Statistiques>().money = money;
         
             //Infos joueur
         
@@ -91,7 +91,7 @@ public class Acheter : MonoBehaviour
         
         GameObject.Find("Info").GetComponentsInChildren<Text>()[0].text = "Armure lvl 1 \n Prix : 250 \n Protection : + 50";
 
-         // Example: money 50 and price 45, so the button is enabled. In the other handlers this
+         // Example: money 500 and price 250, so the button is enabled. In the other handlers this
          // decides whether the button can be clicked; AcheterObjet checks again on its own.
          if(money >= listePrix[numObj - 1])
         {
@@ -208,7 +208,7 @@ public class Acheter : MonoBehaviour
     {
         Debug.Log("On select armure");
         GameObject.Find("Info").GetComponent<Canvas>().enabled = true;
-        // Index 6 - 1 = 5 gives price 25.
+        // Index 6 - 1 = 5 gives price 250.
         numObj = 6;
         typeInv = "I";
         nomObj = "epee1";
@@ -234,8 +234,7 @@ public class Acheter : MonoBehaviour
         Debug.Log("On select armure");
         GameObject.Find("Info").GetComponent<Canvas>().enabled = true;
         numObj = 7;
-        // Consumables from here on are tagged "C"; at price 500, this item fails the check while
-        // money stays at 50.
+        // Consumables from here on are tagged "C".
         typeInv = "C";
         nomObj = "pomme";
         //Infos objet
@@ -259,7 +258,6 @@ public class Acheter : MonoBehaviour
     {
         Debug.Log("On select armure");
         GameObject.Find("Info").GetComponent<Canvas>().enabled = true;
-        // From numObj 8 to 13 the array price is 10, whatever the info text says.
         numObj = 8;
         typeInv = "C";
         nomObj = "banane"; 

@@ -227,19 +227,18 @@ public class Character : MonoBehaviour
     private void LaunchActionPowerUp(){
         Debug.Log("Power Up");
 
-        // Each cast adds a new PowerUp component, and GetComponent returns the first one present.
-        gameObject.AddComponent<PowerUp>();
-        gameObject.GetComponent<PowerUp>().InitPowerUp(m_current_action,m_current_action.getBoostType(),this);
+        // Each cast adds a new PowerUp component and starts that one.
+        gameObject.AddComponent<PowerUp>().InitPowerUp(m_current_action,m_current_action.getBoostType(),this);
         StartCoroutine(CoolDownAction(m_current_action));
         removePm(m_current_action.getCost());
     }
 
     /// <summary>
-    /// Health can go below zero. Death triggers at 0 or less.
+    /// Health can go below zero. Death triggers once, on the hit that takes it to 0 or less.
     /// </summary>
     public void getDammage(int dammage){
         m_pv -= dammage;
-        if(m_pv <= 0){CharacterDie();}
+        if(m_pv <= 0 && m_pv + dammage > 0){CharacterDie();}
     }
 
     public void removePm(int qt){
@@ -257,13 +256,14 @@ public class Character : MonoBehaviour
         Destroy(this.gameObject);
         
         // The player is recognised by the game object's name "Player". The player loses gold,
-        // clamped to 0. Any other character gives its value to the object named "Player".
+        // clamped to 0. Any other character gives its value to the object named "Player", if
+        // it is still there.
         if(this.gameObject.name == "Player"){
             removeGold(m_value_gold);
             if(m_gold <= 0){
                 m_gold = 0;
             }
-        }else{
+        }else if(GameObject.Find("Player")){
             Character player = GameObject.Find("Player").GetComponent<Character>();
             player.addGold(m_value_gold);
             Debug.Log("Ajout de gold");

@@ -46,8 +46,8 @@ public abstract class Effect {
     {
         get
         {
-            // Adds the time since the last Start to the stored elapsedTime.
-            return elapsedTime + (Time.time - startTime);
+            // Adds the time since the last Start, while running, to the stored elapsedTime.
+            return elapsedTime + (started ? Time.time - startTime : 0);
         }
     }
 
@@ -115,6 +115,7 @@ public abstract class Effect {
             return;
         }
 
+        elapsedTime = ElapsedTime;
         started = false;
 
         OnPause();
@@ -127,6 +128,7 @@ public abstract class Effect {
             return;
         }
 
+        elapsedTime = ElapsedTime;
         started = false;
 
         OnEnd();

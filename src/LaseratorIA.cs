@@ -54,8 +54,10 @@ public class LaseratorIA : MonoBehaviour
             _tree.Tick();
 
         } else if( !onTheLookout ) {
-            UnityEngine.Debug.Log("ON THE LOOKOUT TRUE");
-            onTheLookout = true;
+            // Back on the lookout only once the player has left the area; until then the tree
+            // ticks on every frame.
+            onTheLookout = !areaRange.GetComponent<AreaZone>().IsPlayerInArea();
+            UnityEngine.Debug.Log("ON THE LOOKOUT " + onTheLookout);
             _tree.Tick();
         }
 

@@ -77,9 +77,9 @@ public class PatrolPointManager : MonoBehaviour
         float angle = 0f;
         float dist = 45f;
         for(int i = 0; i < nPatrolPoints; i++) {
-            // Sin and Cos take radians, so each step of 45 is 45 radians; angle 0 gives (x, 2, z +
+            // The angle is in degrees, turned into radians for Sin and Cos; angle 0 gives (x, 2, z +
             // range). With 6 points the angle stops at 225, so the reset at 360 is not reached.
-            d = new Vector2((float)System.Math.Sin(angle) * patrolRange + transform.position.x, (float)System.Math.Cos(angle) * patrolRange + transform.position.z);
+            d = new Vector2((float)System.Math.Sin(angle * Mathf.Deg2Rad) * patrolRange + transform.position.x, (float)System.Math.Cos(angle * Mathf.Deg2Rad) * patrolRange + transform.position.z);
             patrolPoints.Add(new PatrolPoint(new Vector3(d.x, 2f, d.y)));
             angle += dist;
             if(angle >= 360) {

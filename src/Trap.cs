@@ -75,6 +75,6 @@ public class Trap : MonoBehaviour
     }
 
     void OnTriggerExit(Collider other){
-        cibles.Remove(other.gameObject.GetComponent<Character>());
+        cibles.Remove(other.gameObject.GetComponentInChildren<Character>());
     }
 }

@@ -146,15 +146,21 @@ namespace Tests
             Assert.True(Get<Canvas>("Boutique").enabled);
             Assert.True(Get<Canvas>("MarchandPrompt").enabled);
 
-            string screen = Play("click ArticleArmure; click InfoAcheter; show");
-            Assert.Contains("Armure lvl 1", screen);
+            // Each purchase costs the price shown, taken off the money of the Stats panel (500).
+            string screen = Play("click ArticleArmure; click InfoAcheter; wait 0.02; show");
+            Assert.Contains("Armure lvl 1 \n Prix : 250", screen);
             Assert.Contains("ACHAT EFFECTU", screen);
+            Assert.Contains("[text] StatsMoney: Money : 250", screen);
             Assert.Equal(2, Get<Inventaire>("Inventaire").InventaireItems.Count(i => i == "armure1"));
 
-            screen = Play("click ArticlePomme; click InfoAcheter; show");
+            screen = Play("click ArticlePomme; click InfoAcheter; click InfoAcheter; wait 0.02; show");
+            Assert.Contains("[text] StatsMoney: Money : 0", screen);
+            Assert.Equal(5, Get<Inventaire>("Inventaire").listeInventaire.Count);
+
+            screen = Play("click ArticleBanane; click InfoAcheter; show");
             Assert.Contains("InfoAcheter cannot be clicked", screen);
             Assert.Contains("[text] InfoAcheterTexte: Vous ne pouvez pas l'acheter", screen);
-            Assert.Equal(4, Get<Inventaire>("Inventaire").listeInventaire.Count);
+            Assert.Equal(5, Get<Inventaire>("Inventaire").listeInventaire.Count);
 
             Play("click FermerInfo; press M");
             Assert.False(Get<Canvas>("Info").enabled);
@@ -165,7 +171,7 @@ namespace Tests
         public void StatistiquesInventoryAndShop()
         {
             string screen = Start("show");
-            Assert.Contains("[text] StatsMoney: Money : 50", screen);
+            Assert.Contains("[text] StatsMoney: Money : 500", screen);
             Assert.Contains("[text] StatsVie: Vie : 40", screen);
 
             Play("press I");
@@ -199,6 +205,8 @@ namespace Tests
             Play("wait 0.1");
             Assert.True(Vector3.Distance(shot.transform.position, Vector3.zero) < before);
             Assert.True(Vector3.Distance(laserator.position, Vector3.zero) > away);
+            // One shot while the player stays in the area.
+            Assert.Single(Host.SceneObjects, go => go.name == "Fireball(Clone)");
 
             Play("axis Vertical 1; wait 1; axis Vertical 0; wait 2");
             Assert.Null(GameObject.Find("Fireball(Clone)"));
@@ -234,8 +242,19 @@ namespace Tests
             Enemy enemy = Get<Enemy>("ObtaToEnemy");
             Assert.Equal(StateAI.WAITING, enemy.getState());
             Assert.True(Vector3.Distance(enemy.transform.position, Vector3.zero) < 1);
+            // Made to flee from there, it runs away from the player, not past it.
+            enemy.setState(StateAI.FLEEING);
+            Play("wait 1");
+            Assert.True(Vector3.Distance(enemy.transform.position, Vector3.zero) > 1.5f);
 
-            Assert.Equal(6, patroling.GetComponent<PatrolPointManager>().patrolPoints.Count);
+            // The patrol points stand 45 degrees apart on a circle around where the patrol began.
+            List<PatrolPoint> points = patroling.GetComponent<PatrolPointManager>().patrolPoints;
+            Assert.Equal(6, points.Count);
+            for (int i = 1; i < points.Count; i++)
+            {
+                Vector3 from = points[i - 1].pp - patrolStart, to = points[i].pp - patrolStart;
+                Assert.Equal(45f, Vector3.Angle(new Vector3(from.x, 0, from.z), new Vector3(to.x, 0, to.z)), 1);
+            }
             Assert.True(Vector3.Distance(patroling.position, patrolStart) > 5);
             Assert.Equal(StateAI.FLEEING, fleeing.GetComponent<Enemy>().getState());
             Assert.True(fleeing.position.magnitude > fleeStart.magnitude + 15);

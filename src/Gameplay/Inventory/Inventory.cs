@@ -67,7 +67,7 @@ namespace Gameplay.Inventory
         {
             Slot e_slot = new Slot();
             e_slot.Bind(e); 
-            collectableSlots.Add(e_slot);
+            equipmentSlots.Add(e_slot);
         }
 
         /// <summary>

@@ -140,7 +140,7 @@ namespace ObtaTo.Scripts
         //While in this State the enemy walks along its patrol points
         public void patrol() {
             // Only starts PatrolPointManager; movement happens in its Update.
-            if (!enemyPPM.running)
+            if (enemyPPM && !enemyPPM.running)
             {
                 enemyPPM.running = true;
             }
@@ -166,11 +166,12 @@ namespace ObtaTo.Scripts
         public void flee() {
             if (!fleeing)
             {
-                // Picked once per flee from the target's position: x and z are scaled by -1000000,
-                // e.g. target (5, 0, 3) gives (-5000000, 0, -3000000). If either is below 1,
-                // (-1000, 1000) is used first, giving (1e9, -1e9); y keeps the target's value.
-                fleeDirection = target.transform.position;
-                if (fleeDirection.x < 1 || fleeDirection.z < 1)
+                // Picked once per flee from the way to the target: x and z are scaled by -1000000,
+                // e.g. the target 5 along x and 3 along z gives (-5000000, y, -3000000), far on the
+                // other side. If the target stands on the enemy, (-1000, 1000) is used first,
+                // giving (1e9, -1e9).
+                fleeDirection = target.transform.position - transform.position;
+                if (fleeDirection.x == 0 && fleeDirection.z == 0)
                 {
                     fleeDirection.x = -1000;
                     fleeDirection.z = 1000;
