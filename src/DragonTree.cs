@@ -91,7 +91,8 @@ public class DragonTree : MonoBehaviour
                                         // Any movement already running is stopped first, so two
                                         // coroutines never steer the dragon at once.
                                         stopCoroutine();
-                                        StartCoroutine(Dodge(var));
+                                        dodge = Dodge(var);
+                                        StartCoroutine(dodge);
                                         return TaskStatus.Success;
                                     })
 
@@ -100,7 +101,8 @@ public class DragonTree : MonoBehaviour
                                         Debug.Log("Right Dodge");
                                         Vector3 var = new Vector3(transform.position.x - 3, 0.0f, transform.position.z);
                                         stopCoroutine();
-                                        StartCoroutine(Dodge(var));
+                                        dodge = Dodge(var);
+                                        StartCoroutine(dodge);
                                         return TaskStatus.Success;
                                     })
                                 .End()
@@ -202,6 +204,7 @@ public class DragonTree : MonoBehaviour
                         })
                     .End()
                 .End()
+            .End()
             
             .Sequence("Other Action")
                 .Condition("Not Stun", () => !isStun())
@@ -299,7 +302,8 @@ public class DragonTree : MonoBehaviour
             dragon.goHide = false;
             return TaskStatus.Failure;
         }
-        StartCoroutine(GoToGameObject(abri));
+        goGOrun = GoToGameObject(abri);
+        StartCoroutine(goGOrun);
         return TaskStatus.Success;
     }
 
@@ -311,7 +315,8 @@ public class DragonTree : MonoBehaviour
             dragon.goGetHealth = false;
             return TaskStatus.Failure;
         }
-        StartCoroutine(GoToGameObject(health));
+        goGOrun = GoToGameObject(health);
+        StartCoroutine(goGOrun);
         return TaskStatus.Success;
     }
 
@@ -341,9 +346,10 @@ public class DragonTree : MonoBehaviour
             yield return null;
         }
         dragon.SetDirection(Vector3.zero);
-        // Arriving at the player re-ticks the tree, which picks the next action.
-        tick();
+        // Arriving at the player re-ticks the tree, which picks the next action; the flag is
+        // cleared first, so an approach started by that tick keeps its own.
         approach_run = false;
+        tick();
     }
 
     IEnumerator GoMoveAwayPlayer()
@@ -361,13 +367,13 @@ public class DragonTree : MonoBehaviour
             yield return null;
         }
         dragon.SetDirection(Vector3.zero);
-        tick();
         moveaway_run = false;
+        tick();
     }
 
     IEnumerator GoToGameObject(GameObject destination)
     {
-        // goGOrun is never assigned here, so stopCoroutine() cannot stop this coroutine.
+        // Hidding() and getHealth() keep this coroutine in goGOrun, so stopCoroutine() can stop it.
         go_run = true;
          
         Vector3 var = destination.transform.position;
@@ -383,6 +389,7 @@ public class DragonTree : MonoBehaviour
             yield return null;
         }
         dragon.SetDirection(Vector3.zero);
+        go_run = false;
         tick();
     }
 

@@ -138,7 +138,7 @@ public class GameManager : Singleton<GameManager>, IGameManagerMessageTarget
             SetState(GameState.gamePlay);
             HideUI();
             SwitchToGameCamera();
-            levelM.InstantiateLevel(levelIndex, 0);
+            levelM.InstantiateLevel(nEnemyForLevelIndex[levelIndex], 0);
 
 
         }
@@ -339,7 +339,7 @@ public class GameManager : Singleton<GameManager>, IGameManagerMessageTarget
     private void SetState(GameState state)
     {
         previousState = GameState;
-        GameState = state;
+        m_GameState = state;
         EventManager.Instance.Raise(new GameStateChangedEvent { state = state });
     }
 

@@ -36,8 +36,8 @@ public class HitAndFleeIA : Entity {
 
     protected override void Update() {
         base.Update();
-        // While the player is in the area this alternates each frame, setting the flag and ticking
-        // once, then clearing it and ticking again.
+        // The flag clears when the player enters the area and comes back once the player has left
+        // it; the tree ticks on every frame in between.
         if(onTheLookout && areaRange.GetComponent<AreaZoneIA>().IsPlayerInArea())
         {
             Debug.Log("ON THE LOUKOUT FALSE");
@@ -46,8 +46,8 @@ public class HitAndFleeIA : Entity {
         }
         else if(!onTheLookout)
         {
-            Debug.Log("ON THE LOOKOUT TRUE");
-            onTheLookout = true;
+            onTheLookout = !areaRange.GetComponent<AreaZoneIA>().IsPlayerInArea();
+            Debug.Log("ON THE LOOKOUT " + onTheLookout);
             _tree.Tick();
         }
     }

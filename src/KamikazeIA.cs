@@ -40,8 +40,9 @@ public class KamikazeIA : Entity{
             }
         }
         else if(!onTheLookout){
-            Debug.Log("ON THE LOOKOUT TRUE");
-            onTheLookout = true;
+            // Back on the lookout only once the player has left the area.
+            onTheLookout = !areaRange.GetComponent<AreaZoneIA>().IsPlayerInArea();
+            Debug.Log("ON THE LOOKOUT " + onTheLookout);
             if (_tree != null){
                 _tree.Tick();
             }

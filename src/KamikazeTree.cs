@@ -31,9 +31,8 @@ public class KamikazeTree : MonoBehaviour
                         // Negating the vector from the player to this object turns it into a
                         // chase.
                         IA.SetDirection(-direction.normalized);
-                        // Looks along the vector pointing away from the player, the opposite of
-                        // the way it moves.
-                        IA.transform.LookAt(transform.position + direction);
+                        // Looks toward the player, the way it moves.
+                        IA.transform.LookAt(transform.position - direction);
                         return TaskStatus.Continue;
                     }
                     IA.SetDirection(Vector3.zero);

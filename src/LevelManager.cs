@@ -242,9 +242,8 @@ public class LevelManager : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             Debug.Log(availableSkills.Count);
-            // Random.value in [0,1] is multiplied by the count, so an index equal to the count is
-            // possible.
-            int index = (int) Mathf.FloorToInt(UnityEngine.Random.value * availableSkills.Count);
+            // The int Range leaves out its max, so the index stays below the count.
+            int index = UnityEngine.Random.Range(0, availableSkills.Count);
             Debug.Log("Trying to access " + index);
             Skill chosen = availableSkills[index];
             chosenSkills.Add(chosen);

@@ -130,7 +130,10 @@ public class MenuButtonController : MonoBehaviour
                 if( hit.collider != null )
                 {
                     Debug.Log(hit.collider.gameObject.name);
-                    hit.collider.attachedRigidbody.AddForce(Vector2.up);
+                    if (hit.collider.attachedRigidbody != null)
+                    {
+                        hit.collider.attachedRigidbody.AddForce(Vector2.up);
+                    }
 
                 }
             }

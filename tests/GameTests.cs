@@ -315,9 +315,13 @@ namespace Tests
             Champion.health.Value = 50;
             Champion.healthRegen.Value = 0;
             Player.Instance.SetASkill(skill);
+            // A second target behind the first, for the plasma balls that stop at the first.
+            Entity behind = name == "PlasmaRifle" ? Object.Instantiate(target.gameObject).GetComponent<Entity>() : null;
+            behind?.SetPosition(new Vector3(0, 0, 5));
             Type("point 0 2.5", "press Action2", skill.isInstantaneous ? "" : "press mouse1", "wait " + seconds);
 
             Assert.Equal(health, target.health.Value);
+            Assert.True(behind == null || behind.health.Value == behind.health.Max);
             Assert.True(skill.cost == 0 || Champion.mana.Value < Champion.mana.Max);
             if (name == "HealTrap")
             {

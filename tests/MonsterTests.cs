@@ -144,11 +144,15 @@ namespace Tests
             Champion.Heal(1000);
             KamikazeIA kamikaze = Spawn<KamikazeIA>(Level.monstersPrefab[2], Cell(5, 7, true));
             Vector3 last = kamikaze.transform.position;
+            int still = 0;
             for (int i = 0; i < 200 && kamikaze != null; i++)
             {
                 last = kamikaze.transform.position;
                 Host.Step();
+                still += kamikaze != null && kamikaze.transform.position == last ? 1 : 0;
             }
+            // It runs on every frame, without stopping every other one.
+            Assert.Equal(0, still);
             Assert.True(kamikaze == null);
             Assert.InRange(Vector3.Distance(last, home), 0, 2.2f);
             Assert.InRange(Champion.health.Max - Champion.health.Value, 17, 18);
@@ -300,6 +304,31 @@ namespace Tests
                 Console.SetOut(console);
             }
             Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
+        public void TheDragonOnItsWayToAShelterStopsThereToDodge()
+        {
+            (Vector3 home, Vector3 dir) = Lane();
+            DragonIA dragon = Spawn<DragonIA>(Level.bossPrefabs[0], home + dir * 5);
+            Object.Instantiate(((Abri)dragon.Abri).abriPrefab, home + dir * 14, Quaternion.identity);
+            for (int i = 0; i < 50 && !dragon.goHide; i++)
+            {
+                Host.Step();
+            }
+            Assert.True(dragon.goHide);
+
+            Vector3 p = dragon.transform.position;
+            Type(FormattableString.Invariant($"point {p.x} {p.z}"), "press Action2", "press mouse1");
+            // Its way to the shelter stops while it dashes sideways.
+            Vector3 side = Vector3.Cross(dir, Vector3.up);
+            float sideways = 0;
+            for (int i = 0; i < 30; i++)
+            {
+                Host.Step();
+                sideways = Mathf.Max(sideways, Mathf.Abs(Vector3.Dot(dragon.transform.position - p, side)));
+            }
+            Assert.True(sideways > 2, "sideways " + sideways);
         }
 
         [Fact]

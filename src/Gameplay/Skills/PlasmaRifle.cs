@@ -59,11 +59,16 @@ namespace Gameplay.Skills
         private void OnProjectileTouch(ProjectileObject proj, GameObject collided)
         {
             Entity entity = collided.GetComponent<Entity>();
-            if (entity == null || entity == source)
+            if (entity == source)
             {
                 return;
             }
-            entity.TakeDamage(damage, source, false);
+            if (entity != null)
+            {
+                entity.TakeDamage(damage, source, false);
+            }
+            // A wall or an enemy stops the ball.
+            proj.Remove();
         }
     }
 }

@@ -15,6 +15,8 @@ namespace Gameplay.Skills
         
         private Coroutine tickCoroutine;
 
+        private Coroutine clearCoroutine;
+
         protected override void Awake()
         {
             base.Awake();
@@ -28,8 +30,14 @@ namespace Gameplay.Skills
 
         protected override bool Launch(Entity source)
         {
+            // Launching again before expiry stops the running flames and starts them anew.
+            if (tickCoroutine != null)
+            {
+                StopCoroutine(tickCoroutine);
+                StopCoroutine(clearCoroutine);
+            }
             tickCoroutine = StartCoroutine(TickCoroutine());
-            StartCoroutine(ClearCoroutine());
+            clearCoroutine = StartCoroutine(ClearCoroutine());
             gfx.SetActive(true);
             // Follows the caster while the flames are active.
             gfx.transform.parent = source.transform;
@@ -62,8 +70,6 @@ namespace Gameplay.Skills
         private IEnumerator ClearCoroutine()
         {
             yield return new WaitForSeconds(duration);
-            // Launching again before expiry overwrites tickCoroutine, and only the latest loop is
-            // stopped.
             if (tickCoroutine != null)
             {
                 StopCoroutine(tickCoroutine);
