@@ -12,7 +12,11 @@ public class Acheter : MonoBehaviour
 {
     private Inventaire InventaireScript;
     private string Money;
-    private int money;
+    private Statistiques stats;
+    /// <summary>
+    /// The money of the "Stats" panel, read and written through its Statistiques.
+    /// </summary>
+    private int money { get { return stats.money; } set { stats.money = value; } }
     /// <summary>
     /// Prices are indexed by numObj - 1, so the order must match the numbers 1 to 13 set in the
     /// onSelect handlers, and each price is the one written into that handler's info text.
@@ -30,9 +34,9 @@ public class Acheter : MonoBehaviour
         // Takes the third Text under "Stats", so the order of children in that object matters;
         // with fewer than three Text components this throws.
         Money = GameObject.Find("Stats").GetComponentsInChildren<Text>()[2].text;
-        // The purchase checks compare against this field, the money of the "Stats" panel; each
-        // purchase takes its price off both.
-        money = GameObject.Find("Stats").GetComponent<Statistiques>().money;
+        // The purchase checks compare against the money of this panel; each purchase takes its
+        // price off it.
+        stats = GameObject.Find("Stats").GetComponent<Statistiques>();
         Debug.Log("Le joueur a : ");
         Debug.Log(Money);
         // Zero means no item is selected; every handler sets a value from 1 upward before any
@@ -60,7 +64,6 @@ public class Acheter : MonoBehaviour
             // string passed to the inventory.
             InventaireScript.AjouterObjet(nomObj);
             money -= listePrix[numObj - 1];
-            GameObject.Find("Stats").GetComponent<Statistiques>().money = money;
         
             //Infos joueur
         
