@@ -10,32 +10,32 @@ using Gameplay.Skills.Projectiles;
 /// </summary>
 public class DragonIA : Entity
 {
-    [SerializedField]
+    [SerializeField]
     public bool approachPlayer = false;
-    [SerializedField]
+    [SerializeField]
     public bool moveAwayPlayer = false;
-    [SerializedField]
+    [SerializeField]
     public bool regroupeWithAllies = false;
-    [SerializedField]
+    [SerializeField]
     public bool hide = false;
-    [SerializedField]
+    [SerializeField]
     public bool canAttack = false;
-    [SerializedField]
+    [SerializeField]
     public bool canMove = true;
 
 
-    [SerializedField]
+    [SerializeField]
     public Gameplay.Skills.Skill Griffe;
 
-    [SerializedField]
+    [SerializeField]
     public Gameplay.Skills.Skill Flamme;
-    [SerializedField]
+    [SerializeField]
     public Gameplay.Skills.Skill Explosion;
-    [SerializedField]
+    [SerializeField]
     public Gameplay.Skills.Skill Abri;
 
     public List<Gameplay.Skills.Skill> l_skills;
-    [SerializedField]
+    [SerializeField]
     public bool hasAttack = false;
 
     public DragonTree tree;

@@ -34,19 +34,19 @@ public class DragonTree : MonoBehaviour
     /// The luck fields are percentages passed to RandomChance out of 100, so 0 disables a branch
     /// and 100 always lets it through.
     /// </summary>
-    [SerializedField]
+    [SerializeField]
     public int griffe_luck;
-    [SerializedField]
+    [SerializeField]
     public int flamme_luck;
-    [SerializedField]
+    [SerializeField]
     public int explosion_luck;
-    [SerializedField]
+    [SerializeField]
     public int abri_luck;
-    [SerializedField]
+    [SerializeField]
     public int idle_luck;
-    [SerializedField]
+    [SerializeField]
     public int dodge_luck;
-    [SerializedField]
+    [SerializeField]
     public int move_away_luck;
 
 
@@ -54,7 +54,7 @@ public class DragonTree : MonoBehaviour
     /// Sized for four positions on creation, though the serialized value from the inspector
     /// replaces it.
     /// </summary>
-    [SerializedField]
+    [SerializeField]
     public Vector3[] pos = new Vector3[4];
 
 

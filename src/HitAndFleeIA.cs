@@ -10,7 +10,7 @@ public class HitAndFleeIA : Entity {
     public DarknessBall dB;
     public bool onTheLookout = true;
     private bool hasHit;
-    [SerializedField]
+    [SerializeField]
     public GameObject areaRange;
     
 

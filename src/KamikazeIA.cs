@@ -10,9 +10,9 @@ public class KamikazeIA : Entity{
     public bool onTheLookout = true;
     private ExplosionBoum explosion;
     
-    [SerializedField]
+    [SerializeField]
     public GameObject areaRange;
-    [SerializedField]
+    [SerializeField]
     public GameObject areaRangeKamikaze;
 
     private BehaviorTree _tree;

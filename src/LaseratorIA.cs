@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LaseratorIA : MonoBehaviour
 {
-    [SerializedField]
+    [SerializeField]
     public GameObject areaRange;
     public int fleeSpeed;
 

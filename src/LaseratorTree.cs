@@ -12,7 +12,7 @@ public class LaseratorTree : MonoBehaviour
 
     public LaseratorIA IA;
 
-    [SerializedField] 
+    [SerializeField] 
     public Player playerInstance;
    
 

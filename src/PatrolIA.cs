@@ -6,7 +6,7 @@ using UnityEngine;
 public class PatrolIA : MonoBehaviour
 {
   
-    [SerializedField]
+    [SerializeField]
     public GameObject areaRange;
     private bool inPatrol = true;
     

@@ -10,7 +10,7 @@ using UnityEngine;
 public class PatrolTree : MonoBehaviour
 {
     public PatrolIA IA;
-    [SerializedField]
+    [SerializeField]
     public Vector3[] pos = new Vector3[4];
 
     public int m_current_pos;

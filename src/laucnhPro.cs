@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class laucnhPro : MonoBehaviour
 {
-    [SerializedField]
+    [SerializeField]
     public Champion c;
-    [SerializedField]
+    [SerializeField]
     public DragonIA d;
 
     // Start is called before the first frame update
