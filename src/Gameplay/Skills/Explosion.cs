@@ -50,11 +50,11 @@ namespace Gameplay.Skills
 				for (int j = 0; j < 8; j++)
 				{
 					//offset aléatoire depuis la position du dragon 
-					float offset = Random.Range(-15,15);
+					float offsetX = Random.Range(-15,15);
 					// With integer arguments Random.Range excludes the upper bound, so each offset
 					// is a whole number from -15 to 14.
-					float offset2 = Random.Range(-15,15);
-					Vector3 targetPos = new Vector3(dragonPos.x + offset, 0, dragonPos.z + offset2); 
+					float offsetZ = Random.Range(-15,15);
+					Vector3 targetPos = new Vector3(dragonPos.x + offsetX, 0, dragonPos.z + offsetZ); 
 					targetPos.y = 0;
 					Vector3 aimPosition = source.aim.position;
 					aimPosition.y = 0;

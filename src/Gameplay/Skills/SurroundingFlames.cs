@@ -51,9 +51,9 @@ namespace Gameplay.Skills
             while (true)
             {
                 Collider[] colliders = Physics.OverlapSphere(source.transform.position, range);
-                foreach (Collider collider1 in colliders)
+                foreach (Collider collider in colliders)
                 {
-                    Entity entity = collider1.GetComponent<Entity>();
+                    Entity entity = collider.GetComponent<Entity>();
                     if (entity == null || entity == source)
                     {
                         continue;

@@ -38,8 +38,8 @@ namespace Gameplay.Skills
                 
                 // Rotating the vector keeps its length, so the side arrows reach as far as the
                 // centre one.
-                Vector3 direction1 = rotLeft * direction;
-                Vector3 direction2 = rotRight * direction;
+                Vector3 directionLeft = rotLeft * direction;
+                Vector3 directionRight = rotRight * direction;
                 
                 
                 
@@ -47,11 +47,11 @@ namespace Gameplay.Skills
                 
                 // The spawn position is given to Init, not to Instantiate; the rotation only
                 // orients the model.
-                Instantiate(fireBallPrefab, Vector3.zero, rotLeft * source.transform.rotation).Init(source.aim.position, source.aim.position + direction1, 5f, OnProjectileTouch);
+                Instantiate(fireBallPrefab, Vector3.zero, rotLeft * source.transform.rotation).Init(source.aim.position, source.aim.position + directionLeft, 5f, OnProjectileTouch);
                 Debug.Log("Boule 2");
                 
 
-                Instantiate(fireBallPrefab, Vector3.zero, rotRight * source.transform.rotation).Init(source.aim.position,source.aim.position + direction2, 5f, OnProjectileTouch);
+                Instantiate(fireBallPrefab, Vector3.zero, rotRight * source.transform.rotation).Init(source.aim.position,source.aim.position + directionRight, 5f, OnProjectileTouch);
                 Debug.Log("Boule 3");
                 
                 Instantiate(fireBallPrefab, Vector3.zero, source.transform.rotation).Init(source.aim.position, source.aim.position + direction, 5f, OnProjectileTouch);
