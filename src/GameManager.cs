@@ -414,9 +414,7 @@ public class GameManager : Singleton<GameManager>, IGameManagerMessageTarget
 
         HideUI();
 
-        GameObject test = GameObject.Find("Main Menu Camera");
-
-        vp = test.GetComponent<VideoPlayer>();
+        vp = GameObject.Find("Main Menu Camera").GetComponent<VideoPlayer>();
         vp.renderMode = VideoRenderMode.CameraNearPlane;
         vp.Play();
     }

@@ -88,8 +88,7 @@ namespace Gameplay.Inventory
             Debug.Log(collectableSlots.Count);
             for (int i = 0; i < collectableSlots.Count; i++) {
                 panelInventaire.transform.GetChild(i).GetChild(0).GetComponent<Image>().enabled = true;
-                Sprite clown = collectableSlots[i].item.sprite;
-                panelInventaire.transform.GetChild(i).GetChild(0).GetComponent<Image>().sprite = clown;
+                panelInventaire.transform.GetChild(i).GetChild(0).GetComponent<Image>().sprite = collectableSlots[i].item.sprite;
                 
             }
         }

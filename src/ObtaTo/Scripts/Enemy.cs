@@ -184,8 +184,7 @@ namespace ObtaTo.Scripts
             this.transform.position = Vector3.MoveTowards(transform.position, fleeDirection, step);
             // Measured to the target's current position; beyond fleeArea, 80 by default, it
             // switches to WAITING.
-            var dist = Vector3.Distance(this.transform.position, target.transform.position);
-            lastFleeDistance = dist;
+            lastFleeDistance = Vector3.Distance(this.transform.position, target.transform.position);
             if (lastFleeDistance > fleeArea)
             {
                 setState(StateAI.WAITING);
