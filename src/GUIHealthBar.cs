@@ -28,7 +28,7 @@ public class GUIHealthBar : MonoBehaviour
     void Update()
     {
         // Health ratio clamped to 0..1, so negative health shows as empty.
-        fill.fillAmount = Mathf.Clamp01((float)character.getPv()/(character.getPvMax()*1f));
+        fill.fillAmount = Mathf.Clamp01(character.getPv()/(character.getPvMax()*1f));
     }
 
     void LateUpdate(){

@@ -28,7 +28,7 @@ public class GUIManaBar : MonoBehaviour
     void Update()
     {
         // Mana ratio clamped to 0..1.
-        fill.fillAmount = Mathf.Clamp01((float)character.getPm()/(character.getPmax()*1f));
+        fill.fillAmount = Mathf.Clamp01(character.getPm()/(character.getPmax()*1f));
     }
 
     void LateUpdate(){

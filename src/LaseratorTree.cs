@@ -44,7 +44,7 @@ public class LaseratorTree : MonoBehaviour
 
                     // on fui
                     Vector3 dif = transform.position - playerInstance.getPosition();
-                    transform.Translate( dif.normalized * (float) IA.getFleeSpeed() * Time.deltaTime );
+                    transform.Translate( dif.normalized * IA.getFleeSpeed() * Time.deltaTime );
 
                     return TaskStatus.Continue;
                 }
