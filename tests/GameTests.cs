@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1 to 19 of the game scene, driven with the player's typed commands.
+    /// The game scene, driven with the player's typed commands.
     /// </summary>
     public class GameTests
     {
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_MainMenuShowsTheTopScoreWithIntroMusic()
+        public void MainMenuShowsTheTopScoreWithIntroMusic()
         {
             Start(7);
 
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_MenuNavigationWrapsAndSubmits()
+        public void MenuNavigationWrapsAndSubmits()
         {
             Start();
             MenuButtonController main = Controller(0);
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_NewGameStartsLevelOne()
+        public void NewGameStartsLevelOne()
         {
             Start();
             NewGame();
@@ -161,7 +161,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_TipsGoBackToTheMenuTheyCameFromAndOnlyTheShownMenuAnswers()
+        public void TipsGoBackToTheMenuTheyCameFromAndOnlyTheShownMenuAnswers()
         {
             Start();
             Type("press VerticalDown", "press Submit");
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_QuitFromTheMainMenuEndsTheRun()
+        public void QuitFromTheMainMenuEndsTheRun()
         {
             Start();
             StringWriter screen = new StringWriter();
@@ -196,7 +196,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_PauseFreezesTheGameAndResumesOrLeaves()
+        public void PauseFreezesTheGameAndResumesOrLeaves()
         {
             Start();
             NewGame();
@@ -223,7 +223,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_TheChampionMovesAtItsSpeedFacingTheMouse()
+        public void TheChampionMovesAtItsSpeedFacingTheMouse()
         {
             Start();
             NewGame();
@@ -243,7 +243,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_SkillsAreRequestedThenLaunchedForManaAndCooldown()
+        public void SkillsAreRequestedThenLaunchedForManaAndCooldown()
         {
             Start();
             NewGame();
@@ -306,7 +306,7 @@ namespace Tests
         [InlineData("FireTrap", 2.1f, 90)]
         [InlineData("HealTrap", 2.1f, 92)]
         [InlineData("CircleAttack", 1.1f, 86)]
-        public void Job09_EachDamageSkillHurtsAsItsClassSays(string name, float seconds, int health)
+        public void EachDamageSkillHurtsAsItsClassSays(string name, float seconds, int health)
         {
             Start();
             NewGame();
@@ -334,7 +334,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_EachOtherSkillChangesWhatItsClassSays()
+        public void EachOtherSkillChangesWhatItsClassSays()
         {
             Start();
             NewGame();
@@ -378,7 +378,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_RangeIndicatorsFollowTheMouse()
+        public void RangeIndicatorsFollowTheMouse()
         {
             Start();
             NewGame();
@@ -410,7 +410,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_DamageHealingEffectsAndDeath()
+        public void DamageHealingEffectsAndDeath()
         {
             Start();
             NewGame();
@@ -440,7 +440,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_ANewSkillBetweenLevelsThenTheEnd()
+        public void ANewSkillBetweenLevelsThenTheEnd()
         {
             Start();
             NewGame();
@@ -475,7 +475,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_DeathShowsGameOverAndKeepsABeatenHighScore()
+        public void DeathShowsGameOverAndKeepsABeatenHighScore()
         {
             Start(3);
             NewGame();
@@ -500,7 +500,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_TheHudShowsBarsStatsTooltipAndMinimap()
+        public void TheHudShowsBarsStatsTooltipAndMinimap()
         {
             Start();
             NewGame();
@@ -537,7 +537,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_MusicPerScreenAndASoundPerAction()
+        public void MusicPerScreenAndASoundPerAction()
         {
             Start();
             AudioSource.ClipsPlayedAtPoint.Clear();
@@ -557,7 +557,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_TheCameraFollowsTheChampion()
+        public void TheCameraFollowsTheChampion()
         {
             Start();
             NewGame();
@@ -569,7 +569,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_PublicCallsWithNoCaller()
+        public void PublicCallsWithNoCaller()
         {
             Start();
             Game.LaunchVideo();

@@ -189,7 +189,7 @@ namespace Tests
             Host.Run(0.5f);
             Assert.True(alert.activeSelf);
 
-            // Past half no second boss comes (its death ending the level is GameTests.Job14's).
+            // Past half no second boss comes (its death ending the level is tested in GameTests).
             monsters[5].TakeDamage(1000, Champion);
             Assert.Single(Level.LevelContainer.GetComponentsInChildren<DragonIA>());
         }
