@@ -16,7 +16,7 @@ namespace Tests
                 go.AddComponent<CharacterController>();
                 entity = Scene.Add<Entity>(go, fields);
             });
-            Host.Step(0.02f);
+            Host.Step(Commands.FrameTime);
             return entity;
         }
 
@@ -38,7 +38,7 @@ namespace Tests
 
             entity.TakeDamage(50, null);
             entity.TakeDamage(50, null);
-            Host.Step(0.02f);
+            Host.Step(Commands.FrameTime);
 
             Assert.Equal(1, deaths);
             Assert.True(entity == null);
